@@ -124,7 +124,7 @@ public class GoToPointPosition : MonoBehaviour {
 
     public void OnSetUserManipulation3DModel(UserModeInput userModeInput)
     {
-        if (userModeInput != UserModeInput.NONE_MODE)
+        if (userModeInput != UserModeInput.None)
         {
             if (enabled)
             {

@@ -502,7 +502,7 @@ public class ViewTexturesPanel : MonoBehaviour
 		return ((countItem - 1) * pxIndentY + countItem * cellSize);
 	}
 
-	private Texture2D[] CreateTextureArray(int width, int heigh, Color32[] argColors)
+	protected Texture2D[] CreateTextureArray(int width, int heigh, Color32[] argColors)
 	{	
 		int length = argColors.Length;
 		Texture2D[] texturesArray = new Texture2D[length];
