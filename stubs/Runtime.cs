@@ -84,6 +84,7 @@ namespace UnityEngine
             touchList.Sort((a, b) => a.fingerId.CompareTo(b.fingerId));
             if (down[0]) mouseEvent = EventType.MouseDown;
             else if (up[0]) mouseEvent = EventType.MouseUp;
+            else if (held[0] && mousePosition != lastMouse) mouseEvent = EventType.MouseDrag;
             else if (touchList.Count > 0)
             {
                 Touch t = touchList[0];
@@ -93,8 +94,11 @@ namespace UnityEngine
             }
         }
 
+        static Vector3 lastMouse;
+
         internal static void EndFrame()
         {
+            lastMouse = mousePosition;
             for (int i = 0; i < 3; i++) { down[i] = false; up[i] = false; }
             keysHeld.Clear(); keysDown.Clear(); buttonsDown.Clear();
             mouseEvent = EventType.Ignore;
