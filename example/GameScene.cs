@@ -171,7 +171,7 @@ public static class GameScene
         Add<ArcFPCKeyBoardControler>(fpc, c => c.motor = motor);
         Add<Acceleration>(fpc, a => a.motor = motor);
         SmoothLookAtMoving look = Add<SmoothLookAtMoving>(fpc, l => l.enabled = false);
-        Add<GoToPointPosition>(fpc, g => { g.FPC_Transform = fpc.transform; g.smoothLookAt = look; g.arcCharacterMotor = motor; g.minSpeedDelta = 0.05f; });
+        Add<GoToPointPosition>(fpc, g => { g.FPC_Transform = fpc.transform; g.smoothLookAt = look; g.arcCharacterMotor = motor; g.minSpeedDelta = 0.05f; g.touchLayer = 1; });
         Add<MoveToStartPoint>(fpc);
         Add<BoxCollider>(fpc, b => b.size = new Vector3(0.8f, 2, 0.8f));
         GameObject start = Obj("StartPointGizmo");
@@ -340,7 +340,7 @@ public static class GameScene
             c.userColoredMaterial = new Material("userColoredMaterial");
             c.FPCGameObjectTransform = fpc.transform;
             c.FPCCameraTransform = camera.transform;
-            c.touchLayer = 2;
+            c.touchLayer = 1;
         });
         ViewTexturesPanel textures = Add<ViewTexturesPanel>(Obj("ViewTexturesPanel", gui), p =>
         {
