@@ -7,7 +7,10 @@ public static class Program
 {
     public static int Main(string[] args)
     {
-        Host host = Host.Start(new GameScene.Options(args), Console.Out);
+        GameScene.Options options = new GameScene.Options(args);
+        // A player runs in its own folder, where FbxConverter.exe stands beside it.
+        Environment.CurrentDirectory = AppContext.BaseDirectory;
+        Host host = Host.Start(options, Console.Out);
         string line;
         while (!host.Ended && (line = Console.ReadLine()) != null)
         {

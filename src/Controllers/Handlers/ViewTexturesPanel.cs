@@ -532,7 +532,7 @@ public class ViewTexturesPanel : MonoBehaviour
 
 	public Material GetMaterialFromID(int id)
 	{
-		if (texture2DArray == null || texturesMaterials == null)
+		if (texturesMaterials == null || texturesMaterials.Length == 0)
 		{
 			texturesMaterials = CreateMaterialsArray(attachBaseMaterialColored, texture2DArray);
 		}
