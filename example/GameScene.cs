@@ -131,8 +131,9 @@ public static class GameScene
     {
         panel._GUI_User3DModelControl = control;
         panel.imagePanel = Blank("imagePanel", 300, 420);
+        panel.positionPanel = new Rect(0, 0, 300, 420);
         panel.icoButtonClose = Blank("icoButtonClose", 40, 40);
-        panel.textureArea = new Rect(20, 60, 220, 300);
+        panel.textureArea = new Rect(0, 0, 240, 380);
         panel.rectBtnClose = new Rect(250, 10, 40, 40);
         panel.verticalSlider = new Rect(260, 60, 20, 300);
         panel.topValueSlider = 284.7f;
@@ -341,6 +342,7 @@ public static class GameScene
             c.FPCGameObjectTransform = fpc.transform;
             c.FPCCameraTransform = camera.transform;
             c.touchLayer = 1;
+            c.movingAccuracy = 0.18f;
         });
         ViewTexturesPanel textures = Add<ViewTexturesPanel>(Obj("ViewTexturesPanel", gui), p =>
         {

@@ -118,11 +118,11 @@ public class Host
 
     void Show(string name)
     {
-        GameObject go = PlayerLoop.Objects.LastOrDefault(o => o.name == name);
+        GameObject go = PlayerLoop.Objects.LastOrDefault(o => o.name == name || o.name.Trim('"') == name);
         if (go == null) { output.WriteLine("no object " + name); return; }
         Transform t = go.transform;
         output.WriteLine(go.name + " active=" + go.activeSelf + " tag=" + go.tag + " layer=" + go.layer + " position=" + t.position
-            + " rotation=" + t.rotation.eulerAngles + " scale=" + t.localScale + " children=" + t.childCount);
+            + " rotation=" + t.rotation.eulerAngles + " scale=" + t.localScale + " children=" + t.childCount + OnScreen(t.position));
         foreach (Component c in go.GetComponentsInChildren<Component>().Where(c => c.gameObject == go))
         {
             if (c is Transform) continue;
@@ -133,6 +133,24 @@ public class Host
             object on = enabled != null ? enabled.GetValue(c) : enabledField != null ? enabledField.GetValue(c) : null;
             output.WriteLine("  " + c.GetType().Name + (on != null ? " enabled=" + on : "") + " " + fields);
         }
+    }
+
+    /// <summary>Where the main camera sees a point, in GUI coordinates (for clicks and touches).</summary>
+    public static Vector2? ScreenOf(Vector3 world)
+    {
+        Camera c = Camera.main;
+        if (c == null) return null;
+        Vector3 p = Quaternion.Inverse(c.transform.rotation) * (world - c.transform.position);
+        if (p.z <= 0.01f) return null;
+        float tan = (float)Math.Tan(c.fieldOfView * Math.PI / 360.0), aspect = (float)Screen.width / Screen.height;
+        float x = (p.x / p.z / (tan * aspect) + 1) / 2 * Screen.width, y = (p.y / p.z / tan + 1) / 2 * Screen.height;
+        return new Vector2(x, Screen.height - y);
+    }
+
+    static string OnScreen(Vector3 world)
+    {
+        Vector2? p = ScreenOf(world);
+        return p.HasValue ? string.Format(CultureInfo.InvariantCulture, " screen={0:0} {1:0}", p.Value.x, p.Value.y) : "";
     }
 
     static string Value(object v)

@@ -31,3 +31,34 @@ public class Driver
         return (T)target.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(target);
     }
 }
+
+/// <summary>A scene with the plane imported through the file browser and lying on the ground.</summary>
+public static class Imported
+{
+    public static Driver Start(params string[] args)
+    {
+        string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "fbx-" + System.Guid.NewGuid().ToString("N"));
+        System.IO.Directory.CreateDirectory(folder);
+        System.IO.File.Copy(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Data", "plane.fbx"), System.IO.Path.Combine(folder, "plane.fbx"));
+        Driver d = new Driver(args.Concat(new[] { "folder=" + folder }).ToArray());
+        if (args.Contains("touch")) d.Run("frames 5", "touch 0 began 40 680", "touch 0 ended 40 680", "frames 20");
+        else d.Run("frames 40");
+        return d.Run("press icoBtnBrowserON", "press defaultIconFBX", "frames 60");
+    }
+
+    public static GameObject Model { get { return Driver.Find("plane"); } }
+    public static GameObject Part { get { return Model.transform.GetChild(0).gameObject; } }
+
+    /// <summary>Where the part is on the screen: "X Y" in GUI coordinates.</summary>
+    public static string At(float dx = 0, float dy = 0)
+    {
+        Vector2 p = Host.ScreenOf(Part.transform.position).Value;
+        return (p.x + dx).ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + (p.y + dy).ToString(System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>Holds the mouse on the model until it is selected.</summary>
+    public static Driver Select(this Driver d) { return d.Run("down " + At(), "frames 55", "up"); }
+
+    /// <summary>Selects the model, colours its parts apart and clicks the part.</summary>
+    public static Driver SelectPart(this Driver d) { return d.Select().Run("press icoBtnSelectSubObjects", "click " + At()); }
+}

@@ -536,7 +536,7 @@ public class GUI_User3DModelControl : MonoBehaviour
 
     public void OnSetMainMenu(bool state)
     {
-        SendSetUserManipulation3DModel(UserModeInput.None);
+        Controllers.SetUserManipulation3DModel(UserModeInput.None);
     }
 
     public void OnSetColorSubObject(DataSetSubObject dataSetSubObject)
