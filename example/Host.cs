@@ -150,7 +150,8 @@ public class Host
     static string OnScreen(Vector3 world)
     {
         Vector2? p = ScreenOf(world);
-        return p.HasValue ? string.Format(CultureInfo.InvariantCulture, " screen={0:0} {1:0}", p.Value.x, p.Value.y) : "";
+        bool seen = p.HasValue && p.Value.x >= 0 && p.Value.y >= 0 && p.Value.x < Screen.width && p.Value.y < Screen.height;
+        return seen ? string.Format(CultureInfo.InvariantCulture, " screen={0:0} {1:0}", p.Value.x, p.Value.y) : "";
     }
 
     static string Value(object v)

@@ -56,7 +56,6 @@ namespace UnityEngine
         public string text = "";
         public Texture image;
         public GUIContent(Texture image) { this.image = image; }
-        public GUIContent(string text) { this.text = text; }
     }
 
     public sealed class GUILayoutOption

@@ -45,7 +45,6 @@ namespace UnityEngine
         }
 
         public static void Destroy(Object obj) { if ((object)obj != null && !Scene.toDestroy.Contains(obj)) Scene.toDestroy.Add(obj); }
-        public static void Destroy(Object obj, float t) { Destroy(obj); }
         public static void DestroyObject(Object obj) { Destroy(obj); }
         public static void DestroyImmediate(Object obj) { Scene.DestroyNow(obj); }
     }
@@ -62,10 +61,7 @@ namespace UnityEngine
         public Collider collider { get { return go.collider; } }
         public Rigidbody rigidbody { get { return go.rigidbody; } }
         public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
-        public Component GetComponent(Type t) { return go.GetComponent(t); }
         public T[] GetComponentsInChildren<T>() where T : Component { return go.GetComponentsInChildren<T>(); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { go.BroadcastMessage(methodName, value, options); }
     }
 
     public class Behaviour : Component
@@ -156,7 +152,6 @@ namespace UnityEngine
             foreach (Component c in components.ToArray())
                 if (!c.destroyed && c is MonoBehaviour) Scene.Call(c, methodName, value, true);
         }
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.DontRequireReceiver); }
 
         public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
         public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
