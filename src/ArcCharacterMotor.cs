@@ -34,7 +34,7 @@ public class ArcCharacterMotor : MonoBehaviour
         Controllers.SetMoveSpeed(moveSpeed);
     }
 
-    public float GetSpeed()
+    private float GetSpeed()
     {
         switch (moveSpeed)
         {

@@ -5,8 +5,8 @@ using UnityEngine;
 /// </summary>
 public static class GUIUtility2
 {
-    public static float width = 300;
-    public static float height = 120;
+    private const float width = 300;
+    private const float height = 120;
 
     /// <summary>
     /// Рисует окно с сообщением; true, когда нажата OK.
