@@ -20,7 +20,7 @@ public static class GameScene
         {
             menu2 = args.Contains("menu2");
             touch = args.Contains("touch");
-            foreach (string a in args.Where(a => a.StartsWith("folder="))) browserFolder = a.Substring(7);
+            foreach (string a in args.Where(a => a.StartsWith("folder="))) browserFolder = System.IO.Path.GetFullPath(a.Substring(7));
         }
     }
 
