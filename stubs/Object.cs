@@ -58,8 +58,6 @@ namespace UnityEngine
         public string tag { get { return go.tag; } set { go.tag = value; } }
         public Renderer renderer { get { return go.renderer; } }
         public Camera camera { get { return GetComponent<Camera>(); } }
-        public Collider collider { get { return go.collider; } }
-        public Rigidbody rigidbody { get { return go.rigidbody; } }
         public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
         public T[] GetComponentsInChildren<T>() where T : Component { return go.GetComponentsInChildren<T>(); }
     }
