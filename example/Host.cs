@@ -128,10 +128,8 @@ public class Host
             if (c is Transform) continue;
             string fields = string.Join(" ", c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)
                 .Select(f => f.Name + "=" + Value(f.GetValue(c))));
-            PropertyInfo enabled = c.GetType().GetProperty("enabled") ?? null;
-            FieldInfo enabledField = c.GetType().GetField("enabled");
-            object on = enabled != null ? enabled.GetValue(c) : enabledField != null ? enabledField.GetValue(c) : null;
-            output.WriteLine("  " + c.GetType().Name + (on != null ? " enabled=" + on : "") + " " + fields);
+            Behaviour b = c as Behaviour;
+            output.WriteLine("  " + c.GetType().Name + (b != null ? " enabled=" + b.enabled : "") + " " + fields);
         }
     }
 
