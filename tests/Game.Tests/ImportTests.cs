@@ -94,6 +94,8 @@ public class ImportTests
         Assert.Equal(Plane, Driver.Get<PanelLoadObject>("PanelLoadObject")._pathtextFieldString);
         d.Run("press Spawn");
         Assert.NotNull(Driver.Find("plane"));
-        Assert.NotNull(Driver.Find("plane").GetComponent<FBX>());
+        d.Run("frames 5");
+        Assert.Null(Driver.Find("plane").GetComponent<FBX>());
+        Assert.NotNull(Driver.Find("plane").transform.GetChild(0).GetComponent<MeshFilter>().mesh);
     }
 }

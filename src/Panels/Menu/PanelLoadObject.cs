@@ -118,6 +118,7 @@ public class PanelLoadObject: MonoBehaviour
 					_loaderGO.AddComponent("FBX");
 					FBX fbx = _loaderGO.GetComponent<FBX>();
 					fbx.objPath = _pathtextFieldString;
+					fbx.userMainCamera = iserCameraTransform.camera;
 					// Позиция впереди пользователя по центру горизонтали и на уровне пола
 					_loaderGO.transform.position = new Vector3(posCam.x, posCam.y - 1.907f, posCam.z + 15);
 					break;
