@@ -135,6 +135,13 @@ public class EditTests
         d.Run("press icoUndoOn");
         Assert.True(Imported.Part.collider.enabled);
         Assert.NotNull(Driver.Drawn("icoUndoOFF"));
+
+        d.Run("press icoColor");
+        GUIDraw red = Driver.Drawn("Color1");
+        d.Run("down " + (red.rect.x + 20) + " " + (red.rect.y + 20), "frames 55", "up", "press icoUndoOn", "press icoRigthButtonBackSpace", "press icoCollisionOn");
+        Assert.NotNull(Driver.Drawn("icoUndoOn"));
+        d.Run("press icoUndoOn");
+        Assert.True(Imported.Part.collider.enabled);
     }
 
     [Fact]

@@ -1605,6 +1605,7 @@ public class GUI_User3DModelControl : MonoBehaviour
                 dataSetSubObject.sender = this;
                 Controllers.SetColorSubObject(dataSetSubObject);
                 SetNewMaterial(dataSetSubObject.go, dataSetSubObject.newMaterial, dataSetSubObject.IDnewMaterial);
+                isActionUndo = false;
                 break;
             case HistoryType.TextureSubObject:
                 break;
