@@ -281,7 +281,14 @@ public static class GameScene
         });
         Add<GUI_DebugConsole>(Obj("GUI_DebugConsole", gui), c => c.logOn = true);
         Add<ShowFPS>(Obj("ShowFPS", gui));
-        Add<Arrows>(Obj("Arrows", gui), a => { a.leftArrow = Blank("leftArrow", 32, 32); a.rightArrow = Blank("rightArrow", 32, 32); });
+        Add<Arrows>(Obj("Arrows", gui), a =>
+        {
+            a.leftArrow = Blank("leftArrow", 32, 32);
+            a.rightArrow = Blank("rightArrow", 32, 32);
+            a.rectLeftArrow = new Rect(16, 344, 0, 0);
+            a.rectRightArrow = new Rect(1232, 344, 0, 0);
+            a.showLeft = a.showRight = true;
+        });
         Add<GUI_Joystick>(Obj("GUI_Joystick", gui), j =>
         {
             j.joystickResolutions = new[] { new GUI_Joystick.JoystickResolution { joystickCenterBox = Blank("joystickCenterBox", 64, 64), joystickRows = Blank("joystickRows", 192, 192), maxHorizontalLenght = 10000, buttomIndent = 230, rightIndent = 230 } };

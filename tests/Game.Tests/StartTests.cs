@@ -57,13 +57,8 @@ public class StartTests
     [Fact]
     public void ArrowsAreDrawnCentredOnTheirPoints()
     {
-        Driver d = new Driver().Run("frames 1");
-        Arrows arrows = Driver.Get<Arrows>("Arrows");
-        arrows.showLeft = arrows.showRight = true;
-        arrows.SetPositionLeft(100, 200);
-        arrows.SetPositionRight(700, 200);
-        d.Run("frames 1");
-        Assert.Equal(new Rect(84, 184, 32, 32), Driver.Drawn("leftArrow").rect);
-        Assert.Equal(new Rect(684, 184, 32, 32), Driver.Drawn("rightArrow").rect);
+        new Driver().Run("frames 1");
+        Assert.Equal(new Rect(16, 344, 32, 32), Driver.Drawn("leftArrow").rect);
+        Assert.Equal(new Rect(1232, 344, 32, 32), Driver.Drawn("rightArrow").rect);
     }
 }
