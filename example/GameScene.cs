@@ -181,6 +181,7 @@ public static class GameScene
 
         GameObject animated = Obj("Animated Camera");
         Add<Camera>(animated).enabled = false;
+        animated.SetActive(false);
         GameObject rainAnimated = Obj("Rain Animated", animated);
         Add<ParticleEmitter>(rainAnimated).enabled = false;
         Add<ParticleRenderer>(rainAnimated).enabled = false;

@@ -123,7 +123,7 @@ public class Host
         Transform t = go.transform;
         output.WriteLine(go.name + " active=" + go.activeSelf + " tag=" + go.tag + " layer=" + go.layer + " position=" + t.position
             + " rotation=" + t.rotation.eulerAngles + " scale=" + t.localScale + " children=" + t.childCount + OnScreen(t.position));
-        foreach (Component c in go.GetComponentsInChildren<Component>().Where(c => c.gameObject == go))
+        foreach (Component c in go.GetComponents<Component>())
         {
             if (c is Transform) continue;
             string fields = string.Join(" ", c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)

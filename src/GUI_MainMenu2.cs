@@ -963,6 +963,9 @@ public class GUI_MainMenu2 : MonoBehaviour
 	{
 		stateAnimateCamera = state;
 		_icoBtnAnimateCamera = (stateAnimateCamera ? icoBtnAnimateCameraOFF : icoBtnAnimateCameraON);
+		AnimateCamera.SetActive(stateAnimateCamera);
+		AnimateCamera.camera.enabled = stateAnimateCamera;
+		FPC_Camera.camera.enabled = !stateAnimateCamera;
 	}
 
 	public void OnSetAccelerometer(bool state)

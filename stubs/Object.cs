@@ -106,11 +106,19 @@ namespace UnityEngine
         }
 
         public bool activeSelf { get { return active; } }
+        public void SetActive(bool state)
+        {
+            if (active == state) return;
+            active = state;
+            foreach (Behaviour b in GetComponentsInChildren<Behaviour>())
+                if (!b.awoken) Scene.Awake(b); else if (b.enabled) Scene.Call(b, state ? "OnEnable" : "OnDisable");
+        }
         internal bool activeInHierarchy { get { return active && !destroyed && (transform.parent == null || transform.parent.go.activeInHierarchy); } }
 
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
+        public Camera camera { get { return GetComponent<Camera>(); } }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(string className) { return AddComponent(Scene.FindType(className)); }
@@ -131,6 +139,13 @@ namespace UnityEngine
             return null;
         }
 
+        public T[] GetComponents<T>() where T : Component
+        {
+            List<T> list = new List<T>();
+            foreach (Component c in components) if (!c.destroyed && c is T) list.Add((T)c);
+            return list.ToArray();
+        }
+
         public T[] GetComponentsInChildren<T>() where T : Component
         {
             List<T> list = new List<T>();
@@ -141,7 +156,7 @@ namespace UnityEngine
         static void Collect<T>(GameObject go, List<T> list) where T : Component
         {
             if (!go.activeInHierarchy) return;
-            foreach (Component c in go.components) if (!c.destroyed && c is T) list.Add((T)c);
+            list.AddRange(go.GetComponents<T>());
             foreach (Transform child in go.transform.children.ToArray()) Collect(child.go, list);
         }
 

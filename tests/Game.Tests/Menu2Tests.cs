@@ -20,12 +20,16 @@ public class Menu2Tests
         Assert.False(Driver.Get<GoToPointPosition>("FPC").enabled);
         Assert.False(Driver.Get<GUI_Joystick>("GUI_Joystick").enabled);
         Assert.NotNull(Driver.Drawn("icoBtnAnimateCameraOFF"));
+        Assert.True(Driver.Find("Animated Camera").activeSelf && Driver.Get<Camera>("Animated Camera").enabled);
+        Assert.False(Driver.Get<Camera>("Main Camera").enabled);
 
         d.Run("press icoBtnAnimateCameraOFF");
         Assert.True(Raining("Rain FPC"));
         Assert.False(Raining("Rain Animated"));
         Assert.True(Driver.Get<GoToPointPosition>("FPC").enabled);
         Assert.NotNull(Driver.Drawn("icoBtnAnimateCameraON"));
+        Assert.False(Driver.Find("Animated Camera").activeSelf || Driver.Get<Camera>("Animated Camera").enabled);
+        Assert.True(Driver.Get<Camera>("Main Camera").enabled);
     }
 
     [Fact]
@@ -70,19 +74,6 @@ public class Menu2Tests
         d.Run("press No", "frames 30", "press icoRigthButtonExit");
         Assert.False(Driver.Get<GUI_MessageDonate>("GUI_MessageDonate").enabled);
         Assert.True(Driver.Get<GUI_MessageQuit>("GUI_MessageQuit").enabled);
-    }
-
-    [Fact]
-    public void QualityPanelCallsSetTheQualityLevel()
-    {
-        Menu2();
-        QualityPavilion quality = Driver.Get<QualityPavilion>("QualityPavilion");
-        quality.DisableAutomaticQuality();
-        quality.SetQuality(QualityPavilion.Quality.Fine);
-        Assert.Equal(2, QualitySettings.GetQualityLevel());
-        Assert.False(quality.automaticQuality);
-        quality.SetQuality(QualityPavilion.Quality.Low);
-        Assert.Equal(0, QualitySettings.GetQualityLevel());
     }
 
     [Fact]

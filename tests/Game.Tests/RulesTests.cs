@@ -37,7 +37,7 @@ public class RulesTests
         GameObject root = new GameObject("root"), child = new GameObject("child"), off = new GameObject("off");
         child.transform.parent = root.transform;
         Recorder reached = child.AddComponent<Recorder>(), skipped = off.AddComponent<Recorder>();
-        PlayerLoop.SetActive(off, false);
+        off.SetActive(false);
 
         Controllers.BroadCastSend("OnValue", new[] { root, off, null }, 5);
 
