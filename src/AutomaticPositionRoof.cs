@@ -15,7 +15,7 @@ public class AutomaticPositionRoof : MonoBehaviour
 
     private void Update()
     {
-                Physics.Raycast(transform.position, Vector3.up, out raycastHit);
+                Physics.Raycast(new Vector3(transform.position.x, _roof ? lasttransformPosition.y : transform.position.y, transform.position.z), Vector3.up, out raycastHit);
 
                 if (raycastHit.distance > 0 && raycastHit.collider != null && raycastHit.collider.gameObject != null)
                 {

@@ -130,6 +130,7 @@ public class GoToPointPosition : MonoBehaviour {
             {
                 ActionDestroyObject();
                 isGoToPoint = false;
+                arcCharacterMotor.inputMoveDirection = Vector3.zero;
             }
 
             isGoToPoint = false;

@@ -25,6 +25,14 @@ public class TouchTests
         d.Run("touch 0 ended 200 680", "frames 2");
         Assert.Equal(ArcCharacterMotor.MoveSpeed.Run, Driver.Get<ArcCharacterMotor>("FPC").moveSpeed);
         Assert.False(Zone("GUI_MainMenu1").isSomeTouches);
+
+        // Switching the input mode away and back finds the zones anew, each once.
+        Controllers controllers = Driver.Get<Controllers>("Controllers");
+        controllers.controllersScreenMode = ControllersScreenMode.MouseCursorAndKeyBoard;
+        d.Run("frames 2");
+        controllers.controllersScreenMode = ControllersScreenMode.MultiTouch;
+        d.Run("frames 2");
+        Assert.Single(Controllers.listTouchZone, z => z.typeInstance.Name == "GUI_Joystick");
     }
 
     [Fact]
@@ -42,6 +50,21 @@ public class TouchTests
         float yaw = player.rotation.eulerAngles.y;
         d.Run("touch 0 began 1082 522", "touch 0 moved 1110 522", "touch 0 ended 1110 522");
         Assert.NotEqual(yaw, player.rotation.eulerAngles.y, 1);
+    }
+
+    [Fact]
+    public void DraggingTheJoystickOutOfItsAreaWithTheMouseStopsThePlayer()
+    {
+        // Closing the exit dialog turns the joystick on in mouse mode too.
+        Driver d = new Driver().Run("frames 40", "press icoRigthButtonExit", "frames 5", "press No", "frames 30");
+        Transform player = Driver.Find("FPC").transform;
+        d.Run("down 1082 522", "drag 1082 450", "frames 10");
+        Assert.NotEqual(Vector3.zero, Driver.Get<ArcCharacterMotor>("FPC").inputMoveDirection);
+        d.Run("drag 700 300", "up");
+        Vector3 stopped = player.position;
+        d.Run("frames 20");
+        Assert.Equal(stopped, player.position);
+        Assert.Equal(1050, Driver.Get<GUI_Joystick>("GUI_Joystick").joystickRect.x);
     }
 
     [Fact]
@@ -85,6 +108,13 @@ public class TouchTests
         Controllers.SetUserManipulation3DModel(UserModeInput.None);
         d.Run("touch 0 began 640 600", "touch 0 ended 640 600", "touch 0 began 640 600", "touch 0 ended 640 600");
         Assert.NotNull(Driver.Find("MarkerPosition(Clone)"));
+
+        // A 3D tool taken up on the way stops the walk.
+        Controllers.SetUserManipulation3DModel(UserModeInput.Moving);
+        d.Run("frames 2");
+        player = Driver.Find("FPC").transform.position;
+        d.Run("frames 20");
+        Assert.Equal(player, Driver.Find("FPC").transform.position);
     }
 
     [Fact]
@@ -135,6 +165,10 @@ public class TouchTests
     {
         Driver d = new Driver().Run("frames 3");
         Transform balloon = Driver.Find("Balloon").transform;
+        Assert.Equal(22, balloon.position.y, 3);
+        // A roof less than 20 above: the raised object stays above it.
+        Driver.Find("Canopy").transform.position = new Vector3(30, 15, 0);
+        d.Run("frames 3");
         Assert.Equal(22, balloon.position.y, 3);
         Object.Destroy(Driver.Find("Canopy"));
         d.Run("frames 3");

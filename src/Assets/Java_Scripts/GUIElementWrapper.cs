@@ -137,7 +137,9 @@ public class GUIElementWrapper
 			{
 				if(th.phase == TouchPhase.Began)
 				{
-					if( positionShadow.Contains(invertPosition))
+					Vector2 thPosition = th.position;
+					thPosition.y = Screen.height - thPosition.y;
+					if( positionShadow.Contains(thPosition))
 					{
 						function();
 					}

@@ -600,6 +600,7 @@ public class Controllers : MonoBehaviour
 	
     void FindAndStoreAllToucheZones()
     {
+    	Controllers.listTouchZone.Clear();
 
     	foreach (GameObject gameObject in broadCastObjectsChangeInput)
     	{

@@ -30,7 +30,7 @@ public class GUI_DebugConsole : MonoBehaviour
 	{
 		touchRect = rectTextArea;
 		
-		Controllers.UpdateSpecialRectangles(touchLayer, view, touchRect);
+		Controllers.UpdateSpecialRectangles(touchLayer, view && enabled, touchRect);
 	}
 	
     public void OnTouchElement(Touch[] touches)

@@ -329,7 +329,6 @@ public class GUI_Joystick: MonoBehaviour
                     case TouchPhase.Began: // нажатие
                         if (!rowRotate)
                         {
-                            joystickTouched = true;
                             rowRotate = true;
                             fingerIdrowRotate = t.fingerId;
                             RotateAroundX(-joystickHorizontalSpeed * 7);
@@ -755,6 +754,7 @@ public class GUI_Joystick: MonoBehaviour
             else if (emulTouch.position == tpos)
             {
                 emulTouch.phase = TouchPhase.Stationary;
+                emulTouch.deltaPosition = Vector2.zero;
             }
             else
             {
@@ -994,6 +994,10 @@ public class GUI_Joystick: MonoBehaviour
             // событие симуляции когда нажатие не в контролах - не производить никаких действий - сбросить состояние
             emulTouch.phase = TouchPhase.Ended;            
             mouseOrTouchPressing = false;
+            if (joystickTouched)
+            {
+                ResetJoystickController();
+            }
         }
     }
     /// <summary>
