@@ -133,7 +133,7 @@ public static class GameScene
         panel.imagePanel = Blank("imagePanel", 300, 420);
         panel.positionPanel = new Rect(0, 0, 300, 420);
         panel.icoButtonClose = Blank("icoButtonClose", 40, 40);
-        panel.textureArea = new Rect(0, 0, 240, 380);
+        panel.textureArea = new Rect(10, 50, 240, 320);
         panel.rectBtnClose = new Rect(250, 10, 40, 40);
         panel.verticalSlider = new Rect(260, 60, 20, 300);
         panel.topValueSlider = 284.7f;
@@ -226,7 +226,7 @@ public static class GameScene
         Add<Water>(Obj("Pond"));
         GameObject benches = Obj("Benches");
         Renderer("Bench 1", benches, "Wood");
-        Renderer("Bench 2", benches, "Wood");
+        Renderer("Bench 2", benches, "Metal");
         Add<GUI_ChangeMaterial>(Obj("Textures"), c =>
         {
             c.singleObjects = new[] { new GUI_ChangeMaterial.GroupMaterials { gameObject = pavilion, newMaterials = new[] { new Material("PavilionPhoto") } } };
@@ -356,7 +356,7 @@ public static class GameScene
         {
             Panel(p, control, 30);
             p.attachBaseMaterialColored = new Material("attachBaseMaterialTextured");
-            p.texture2DArray = new[] { "Bricks", "Wood", "Stone", "Tiles", "Grass", "Metal" }.Select(n => Blank(n, 64, 64)).ToArray();
+            p.texture2DArray = new[] { "Bricks", "Wood", "Stone", "Tiles", "Grass", "Metal", "Marble" }.Select(n => Blank(n, 64, 64)).ToArray();
         });
         ViewColorPanel colors = Add<ViewColorPanel>(Obj("ViewColorPanel", gui), p =>
         {
@@ -383,6 +383,7 @@ public static class GameScene
             p.defaultIconFolder = Blank("defaultIconFolder", 48, 48);
             p.defaultIconFBX = Blank("defaultIconFBX", 48, 48);
             p.icoExit = Blank("icoExit", 48, 48);
+            p.valueTime = 0.2f;
             p.targetCameraTransform = camera.transform;
             p.touchLayer = 50;
             p.enabled = false;

@@ -119,6 +119,7 @@ public class PanelFileBrowser : MonoBehaviour
 		dragRect.y = _rectFileBrowserWindow.y + _rectFileBrowserWindow.height - dragWidthAndHeight;
 		
 		touchRect = _rectFileBrowserWindow;
+		_innerRectFileBrowserWindow = new Rect(_rectFileBrowserWindow.x + rectArea.x, _rectFileBrowserWindow.y + rectArea.y, rectArea.width - 10, rectArea.height);
 		
 		Controllers.UpdateSpecialRectangles(touchLayer, enabled, touchRect);
 	}
@@ -195,6 +196,8 @@ public class PanelFileBrowser : MonoBehaviour
 		isSelectedRect = false;
 		isBeginOrStateTouch = false;
 		isEndOrCancelTouch = false;
+		isOpenDir = false;
+		isLoadFBX = false;
 	}
 	
 	void OnEnable()
@@ -435,7 +438,7 @@ public class PanelFileBrowser : MonoBehaviour
 	{				
 		try
 		{
-			_rectFileBrowserWindow = GUI.Window (0, _rectFileBrowserWindow, WindowFunctionMultiTouch, "Import 3D-Object/Mesh (*.fbx)", guiSkin.window);			
+			_rectFileBrowserWindow = GUI.Window (0, _rectFileBrowserWindow, isTouchMode ? (GUI.WindowFunction)WindowFunctionMultiTouch : WindowFunctionMouseCursorAndKeyBoard, "Import 3D-Object/Mesh (*.fbx)", guiSkin.window);			
 		}
 		catch (System.Exception _exeption)
 		{			
@@ -555,7 +558,7 @@ public class PanelFileBrowser : MonoBehaviour
 					GUILayout.Label(_pathtextFieldString, guiSkin.label);
 					lastRect = GUILayoutUtility.GetLastRect();
 
-					if (lastRect.Contains(Event.current.mousePosition) && Input.GetMouseButtonUp(0))
+					if (lastRect.Contains(Event.current.mousePosition) && Event.current.type == EventType.MouseUp)
 					{		
 						lastFolderPuth = GetPreviosPathDirectory(_pathtextFieldString);
 						
@@ -587,7 +590,7 @@ public class PanelFileBrowser : MonoBehaviour
 					GUILayout.Label(f.shortName, guiSkin.label);
 					lastRect = GUILayoutUtility.GetLastRect();
 				
-					if (lastRect.Contains(Event.current.mousePosition) && Input.GetMouseButtonUp(0))
+					if (lastRect.Contains(Event.current.mousePosition) && Event.current.type == EventType.MouseUp)
 					{	
 						OpenDirectory(f.fullPath);			
 						GUILayout.EndHorizontal();					
@@ -612,7 +615,7 @@ public class PanelFileBrowser : MonoBehaviour
 					GUILayout.Label(f.shortName, guiSkin.label);
 					lastRect = GUILayoutUtility.GetLastRect();
 				
-					if (lastRect.Contains(Event.current.mousePosition) && Input.GetMouseButtonUp(0))
+					if (lastRect.Contains(Event.current.mousePosition) && Event.current.type == EventType.MouseUp)
 					{	
 						LoadObjects(f.fullPath);
 					}
@@ -883,7 +886,7 @@ public class PanelFileBrowser : MonoBehaviour
 			
 			foreach (string file in currentFilesInDirectory)
 			{
-				if (file.IndexOf(".fbx", System.StringComparison.CurrentCultureIgnoreCase) > -1)
+				if (file.EndsWith(".fbx", System.StringComparison.CurrentCultureIgnoreCase))
 				{
 					var fi = new System.IO.FileInfo(file);			
 					File fl;

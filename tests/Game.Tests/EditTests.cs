@@ -33,6 +33,11 @@ public class EditTests
         d.Run("touch 0 began 500 300", "touch 1 began 700 300", "touch 0 moved 500 280", "touch 1 moved 700 280", "touch 0 ended 500 280", "touch 1 ended 700 280");
         Assert.True(model.position.y > start.y + 1);
 
+        // Spreading two fingers sideways scales by the spread of each frame: 60 px after the first move.
+        float scale = model.localScale.x;
+        d.Run("touch 0 began 500 300", "touch 1 began 700 300", "touch 0 moved 480 300", "touch 1 moved 720 300", "touch 0 moved 460 300", "touch 1 moved 740 300", "touch 0 ended 460 300", "touch 1 ended 740 300");
+        Assert.Equal(scale + 60 * 0.18f / 800, model.localScale.x, 4);
+
         GUIDraw slider = GUI.drawn.Find(x => x.kind == "HorizontalSlider");
         d.Run("touch 0 began " + (slider.rect.x + slider.rect.width - 2) + " " + (slider.rect.y + 10), "touch 0 ended " + (slider.rect.x + slider.rect.width - 2) + " " + (slider.rect.y + 10));
         Assert.True(Driver.Get<GUI_User3DModelControl>("GUI_User3DModelControl").movingAccuracy > 0.9f);
@@ -70,6 +75,7 @@ public class EditTests
     public void TexturePanelPutsTheSwatchOnThePartScalesItAndCloses()
     {
         Driver d = Imported.Start().SelectPart().Run("press icoTextures");
+        Assert.NotNull(Driver.Drawn("Marble"));
         GUIDraw wood = Driver.Drawn("Wood");
         d.Run("down " + (wood.rect.x + 20) + " " + (wood.rect.y + 20), "frames 55", "up");
         Material part = Imported.Part.renderer.materials[0];
@@ -142,6 +148,27 @@ public class EditTests
         Assert.NotNull(Driver.Drawn("icoUndoOn"));
         d.Run("press icoUndoOn");
         Assert.True(Imported.Part.collider.enabled);
+    }
+
+    [Fact]
+    public void UndoActsOnThePartItRecordedAfterAnotherPartIsSelected()
+    {
+        string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "fbx-" + System.Guid.NewGuid().ToString("N"));
+        System.IO.Directory.CreateDirectory(folder);
+        System.IO.File.Copy(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Data", "two.fbx"), System.IO.Path.Combine(folder, "two.fbx"));
+        Driver d = new Driver("folder=" + folder).Run("frames 40", "press icoBtnBrowserON", "press defaultIconFBX", "frames 60");
+        GameObject plane = Driver.Find("two").transform.GetChild(0).gameObject, side = Driver.Find("two").transform.GetChild(1).gameObject;
+        d.Run("down " + At(plane), "frames 55", "up", "press icoBtnSelectSubObjects", "click " + At(plane), "press icoCollisionOn");
+        Assert.False(plane.collider.enabled);
+        d.Run("click " + At(side), "press icoUndoOn");
+        Assert.True(plane.collider.enabled);
+        Assert.True(side.collider.enabled);
+    }
+
+    static string At(GameObject part)
+    {
+        Vector2 p = Host.ScreenOf(part.transform.position).Value;
+        return p.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + p.y.ToString(System.Globalization.CultureInfo.InvariantCulture);
     }
 
     [Fact]

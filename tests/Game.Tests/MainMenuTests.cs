@@ -123,7 +123,8 @@ public class MainMenuTests
         Assert.Equal("WoodPhoto", Driver.Get<MeshRenderer>("Bench 2").materials[0].name);
         d.Run("press icoTextureoOff");
         Assert.Equal("PavilionWall", Driver.Get<MeshRenderer>("Pavilion").materials[0].name);
-        Assert.Equal("Wood", Driver.Get<MeshRenderer>("Bench 2").materials[0].name);
+        Assert.Equal("Wood", Driver.Get<MeshRenderer>("Bench 1").materials[0].name);
+        Assert.Equal("Metal", Driver.Get<MeshRenderer>("Bench 2").materials[0].name);
     }
 
     [Fact]

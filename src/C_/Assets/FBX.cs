@@ -92,6 +92,9 @@ public class FBX : MonoBehaviour
         if (loader.error != null)
         {
             Debug.Log("File Not Found");
+            this.Success = false;
+            FileIO.Loaded(false);
+            yield break;
         }
 
         string fileContent = loader.text;
@@ -118,6 +121,10 @@ public class FBX : MonoBehaviour
 
                 /// Использовать выходной файл от конвертера
                 this.Success = Load(fileContent);
+            }
+            else
+            {
+                this.Success = false;
             }
         }
         else
@@ -167,6 +174,13 @@ public class FBX : MonoBehaviour
         };
         p.Start();
         p.WaitForExit();
+        int exitCode = p.ExitCode;
+        p.Close();
+
+        if (exitCode != 0)
+        {
+            return null;
+        }
 
         tempFile = "file://" + tempFile;
 
@@ -315,15 +329,15 @@ public class FBX : MonoBehaviour
             {
                 try
                 {
-                    if (!float.TryParse(rotation[4], out rotationX))
+                    if (!float.TryParse(rotation[4], NumberStyles.Any, CultureInfo.InvariantCulture, out rotationX))
                     {
                         rotationX = -90;
                     }
-                    if (!float.TryParse(rotation[5], out rotationY))
+                    if (!float.TryParse(rotation[5], NumberStyles.Any, CultureInfo.InvariantCulture, out rotationY))
                     {
                         rotationY = 0;
                     }
-                    if (!float.TryParse(rotation[6], out rotationZ))
+                    if (!float.TryParse(rotation[6], NumberStyles.Any, CultureInfo.InvariantCulture, out rotationZ))
                     {
                         rotationZ = 0;
                     }
@@ -338,9 +352,9 @@ public class FBX : MonoBehaviour
             {
                 try
                 {
-                    float.TryParse(position[4], out positionX);
-                    float.TryParse(position[5], out positionY);
-                    float.TryParse(position[6], out positionZ);
+                    float.TryParse(position[4], NumberStyles.Any, CultureInfo.InvariantCulture, out positionX);
+                    float.TryParse(position[5], NumberStyles.Any, CultureInfo.InvariantCulture, out positionY);
+                    float.TryParse(position[6], NumberStyles.Any, CultureInfo.InvariantCulture, out positionZ);
                 }
                 catch
                 {
@@ -352,9 +366,9 @@ public class FBX : MonoBehaviour
             {
                 try
                 {
-                    float.TryParse(scale[4], out scaleX);
-                    float.TryParse(scale[5], out scaleY);
-                    float.TryParse(scale[6], out scaleZ);
+                    float.TryParse(scale[4], NumberStyles.Any, CultureInfo.InvariantCulture, out scaleX);
+                    float.TryParse(scale[5], NumberStyles.Any, CultureInfo.InvariantCulture, out scaleY);
+                    float.TryParse(scale[6], NumberStyles.Any, CultureInfo.InvariantCulture, out scaleZ);
                 }
                 catch
                 {
@@ -424,10 +438,21 @@ public class FBX : MonoBehaviour
         fbxMesh.name = name;
 
         /// Отклонить порядок вершин
-        for (int i = 0; i < vertexIndex.Length; i += 3)
+        /// (последний индекс многоугольника отрицателен; многоугольник разбивается веером на треугольники)
+        List<int> triangles = new List<int>();
+        for (int i = 0, first = 0; i < vertexIndex.Length; i++)
         {
-            vertexIndex[i + 2] = ~vertexIndex[i + 2];
+            if (vertexIndex[i] < 0)
+            {
+                vertexIndex[i] = ~vertexIndex[i];
+                for (int j = first + 1; j < i; j++)
+                {
+                    triangles.AddRange(new int[] { vertexIndex[first], vertexIndex[j], vertexIndex[j + 1] });
+                }
+                first = i + 1;
+            }
         }
+        vertexIndex = triangles.ToArray();
 
         {
             Vector3[] verts = new Vector3[vertices.Length / 3];
@@ -469,7 +494,7 @@ public class FBX : MonoBehaviour
         
         for (int i = 0; i < count; i++)
         {
-            Mass[i] = uv[count+i];
+            Mass[i] = uv[uv.Length - count + i];
         }
 
         count = countUV;// Сохраняем количество точек

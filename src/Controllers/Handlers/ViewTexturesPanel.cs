@@ -265,7 +265,10 @@ public class ViewTexturesPanel : MonoBehaviour
 
 
 
-		texturesMaterials = CreateMaterialsArray(attachBaseMaterialColored, texture2DArray);
+		if (texturesMaterials == null || texturesMaterials.Length == 0)
+		{
+			texturesMaterials = CreateMaterialsArray(attachBaseMaterialColored, texture2DArray);
+		}
 
 
 		bottomValueSlider = 0;
@@ -465,17 +468,17 @@ public class ViewTexturesPanel : MonoBehaviour
 	void DrawTexstures(float x, float y, Texture2D[] textures, int countItemHorizontal, float indentX, float indentY)
 	{
 		int lenghtTextures = textures.Length;
-		float countItemVertical = Mathf.Round(lenghtTextures / countItemHorizontal);
+		float countItemVertical = Mathf.Round((lenghtTextures + countItemHorizontal - 1) / countItemHorizontal);
 
 		int count = 0;
 		for (int i = 0; i < countItemVertical; i++)
 		{
-			for (int j = 0; j < countItemHorizontal; j++)
+			for (int j = 0; j < countItemHorizontal && count < lenghtTextures; j++)
 			{
 				if (selectedID == count)
 				{
-					textureRect.width += 2 * scaleSelectedButton;
-					textureRect.height += 2 * scaleSelectedButton;
+					textureRect.width = cellSize + 2 * scaleSelectedButton;
+					textureRect.height = cellSize + 2 * scaleSelectedButton;
 
 					textureRect.x = x + j * cellSize + indentX * (j + 1) - (textureRect.width - cellSize) / 2;
 					textureRect.y = y + i * cellSize + indentY * (i + 1) - (textureRect.height - cellSize) / 2;
@@ -558,7 +561,7 @@ public class ViewTexturesPanel : MonoBehaviour
 		int selectedID = 0;
 		
 		int length = texture2DArray.Length;
-		float countItemVertical = Mathf.Round(length / cels);
+		float countItemVertical = Mathf.Round((length + cels - 1) / cels);
 
 		Rect rect = new Rect();
 		rect.width = cellSize;
@@ -569,12 +572,12 @@ public class ViewTexturesPanel : MonoBehaviour
 		
 		for (int i = 0; i < countItemVertical; i++)
 		{
-			for (int j = 0; j < cels; j++)
+			for (int j = 0; j < cels && count < length; j++)
 			{
-				rect.x = x + j * cellSize + pxIndentX * j;
-				rect.y = y + i * cellSize + pxIndentY * i;
+				rect.x = x + j * cellSize + pxIndentX * (j + 1);
+				rect.y = y + i * cellSize + pxIndentY * (i + 1);
 				
-				if (rect.Contains(selectPoint) && textureArea.Contains(selectPoint))
+				if (rect.Contains(selectPoint) && new Rect(0, 0, textureArea.width, textureArea.height).Contains(selectPoint))
 				{
 					isIntersectionTexture = true;
 					selectedID = count;

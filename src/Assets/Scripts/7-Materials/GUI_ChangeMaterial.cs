@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 [ExecuteInEditMode]
 public class GUI_ChangeMaterial : MonoBehaviour
@@ -15,6 +16,8 @@ public class GUI_ChangeMaterial : MonoBehaviour
 	public GroupMaterials[] singleObjects;
 	public GroupMaterials[] rootObjects;
 
+	private Dictionary<MeshRenderer, Material[]> childrenDefaultMaterials = new Dictionary<MeshRenderer, Material[]>();
+
 	void Awake ()
 	{
 		foreach (GroupMaterials oneObject in singleObjects)
@@ -30,6 +33,7 @@ public class GUI_ChangeMaterial : MonoBehaviour
 			foreach (MeshRenderer meshRenderer in meshRenderers)
 			{
         		oneObject.defaultMaterial = meshRenderer.materials;
+        		childrenDefaultMaterials[meshRenderer] = meshRenderer.materials;
 			}
 		}		
 	}
@@ -63,7 +67,7 @@ public class GUI_ChangeMaterial : MonoBehaviour
 			
 			foreach (MeshRenderer meshRenderer in meshRenderers)
 			{
-        		meshRenderer.materials = oneObject.defaultMaterial;
+        		meshRenderer.materials = childrenDefaultMaterials[meshRenderer];
 			}
 		}
     }

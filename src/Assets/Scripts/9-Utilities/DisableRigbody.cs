@@ -8,9 +8,7 @@ public class DisableRigbody : MonoBehaviour
 
 	void OnCollisionEnter(Collision collision)
 	{
-		Destroy(gameObject.rigidbody);
-		Destroy(gameObject.collider);
-		Destroy(this);
+		StartCoroutine(WaitForDisable());
 	}
 	
 	IEnumerator WaitForDisable()

@@ -764,6 +764,7 @@ public class GUI_User3DModelControl : MonoBehaviour
                 }
             }
         }
+        lastlineLenght = lineLenght;
     }
 
     private void SlelectedMiving(Touch touch)
@@ -859,9 +860,9 @@ public class GUI_User3DModelControl : MonoBehaviour
             bool isUnique = true;
             for (int i = 0; i < num; i++)
             {
-                int v = Math.Abs(rgbColors[num].R - rgbColors[i].R);
-                int v1 = Math.Abs(rgbColors[num].B - rgbColors[i].B);
-                int v2 = Math.Abs(rgbColors[num].G - rgbColors[i].G);
+                int v = Math.Abs(R - rgbColors[i].R);
+                int v1 = Math.Abs(B - rgbColors[i].B);
+                int v2 = Math.Abs(G - rgbColors[i].G);
 
                 if ((v + v1 + v2) < 32)
                 {
@@ -1580,6 +1581,8 @@ public class GUI_User3DModelControl : MonoBehaviour
     {
         isActionUndo = true;
         BaseHistory baseHistory = listHistoryBaseType.Pop();
+        GameObject selectedSubObject = lastSelectedSubObject;
+        lastSelectedSubObject = baseHistory.go;
         switch (baseHistory.historyType)
         {
             case HistoryType.CollisionOn:
@@ -1610,6 +1613,7 @@ public class GUI_User3DModelControl : MonoBehaviour
             case HistoryType.TextureSubObject:
                 break;
         }
+        lastSelectedSubObject = selectedSubObject;
         if (!lastNothingListSended && listHistoryBaseType.Count < 1)
         {
             lastNothingListSended = true;
