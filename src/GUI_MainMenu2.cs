@@ -2005,14 +2005,14 @@ public class GUI_MainMenu2 : MonoBehaviour
 			if (!hideLeft)
 			{
 				rectShadowLangLeft.width = imgShadowLangLeft.width;
-				rectShadowLangLeft.height = imgShadowLangLeft.width;
+				rectShadowLangLeft.height = imgShadowLangLeft.height;
 				GUI.DrawTexture(rectShadowLangLeft, imgShadowLangLeft);
 			}
 			if (!hideRight)
 			{
 				rectShadowLangRight.x = _widthCenter - (float)imgShadowLangRight.width;
 				rectShadowLangRight.width = imgShadowLangRight.width;
-				rectShadowLangRight.height = imgShadowLangRight.width;
+				rectShadowLangRight.height = imgShadowLangRight.height;
 				GUI.DrawTexture(rectShadowLangRight, imgShadowLangRight);
 			}
 			if (floatFlagsPanel.x > 50f)
@@ -2126,8 +2126,8 @@ public class GUI_MainMenu2 : MonoBehaviour
 			switch (Version)
 			{
 			case EnumMainMenu.menu2:
-				seasonsSelection[1] = true;
-				seasonsSelection[0] = false;
+				seasonsSelection[1] = false;
+				seasonsSelection[0] = true;
 				break;
 			case EnumMainMenu.menuBeta:
 				SunnyWinterEnabled(0);
@@ -2404,6 +2404,7 @@ public class GUI_MainMenu2 : MonoBehaviour
 		UnselectedAllSeasons();
 		seasonsSelection[0] = false;
 		weatherSummerSelection[numberWeather] = false;
+		SendIsWinter(state: false);
 	}
 
 	private void CloudyAndSnowEnabled(int numberWeather)

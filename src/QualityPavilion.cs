@@ -10,9 +10,11 @@ public class QualityPavilion : MonoBehaviour
     public Light sunLight;
     public bool automaticQuality = true;
     public float minFPS = 20.0f;
+    public float secondsBetweenLevels = 2.0f;
 
     private bool shadowWeather = true;
     private bool shadowTexture = true;
+    private float timeLastLevel;
 
     public void DisableAutomaticQuality()
     {
@@ -40,7 +42,10 @@ public class QualityPavilion : MonoBehaviour
     private void Update()
     {
         int level = QualitySettings.GetQualityLevel();
-        if (automaticQuality && level > 0 && 1 / Time.smoothDeltaTime < minFPS)
+        if (automaticQuality && level > 0 && Time.time - timeLastLevel >= secondsBetweenLevels && 1 / Time.smoothDeltaTime < minFPS)
+        {
             QualitySettings.SetQualityLevel(level - 1, false);
+            timeLastLevel = Time.time;
+        }
     }
 }

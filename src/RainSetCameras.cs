@@ -25,7 +25,7 @@ public class RainSetCameras : MonoBehaviour
         if(cameraAnimateState)
         {            
             rainAnimateCamera.SetRain(state);
-            rainFPCCamera.SetRain (!state);
+            rainFPCCamera.SetRain (false);
         }
         else
         {

@@ -40,7 +40,9 @@ public static void SetAllTerrainsComponentWeather(WeatherMode weatherMode)
 
     private void SetSplatPrototypes(Texture2D[] texturies)
     {
-        Terrain terrain = Terrain.activeTerrain;
+        Terrain terrain = GetComponent<Terrain>();
+        if (terrain == null)
+            terrain = Terrain.activeTerrain;
 
         if (terrain == null || texturies==null)
             return;
@@ -68,9 +70,13 @@ public static void SetAllTerrainsComponentWeather(WeatherMode weatherMode)
                 splats[i].tileSize = curSplats[i].tileSize;
                 splats[i].tileOffset = curSplats[i].tileOffset;
             }
+            else
+            {
+                splats[i] = curSplats[i];
+            }
         }
 
-        Terrain.activeTerrain.terrainData.splatPrototypes = splats;
+        terrain.terrainData.splatPrototypes = splats;
     }
 
     public void UpdateWeather()

@@ -81,7 +81,8 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Scene.StartCoroutine(this, routine); }
-        public Coroutine StartCoroutine(string methodName) { return Scene.StartCoroutine(this, (IEnumerator)Scene.Call(this, methodName)); }
+        public Coroutine StartCoroutine(string methodName) { Coroutine co = Scene.StartCoroutine(this, (IEnumerator)Scene.Call(this, methodName)); co.method = methodName; return co; }
+        public void StopCoroutine(string methodName) { foreach (Coroutine co in Scene.coroutines.FindAll(c => c.owner == this && c.method == methodName)) Scene.Finish(co); }
         public void Invoke(string methodName, float time) { Scene.invokes.Add(new Scene.Invocation { target = this, method = methodName, time = Time.time + time }); }
     }
 
@@ -258,6 +259,7 @@ namespace UnityEngine
     {
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal MonoBehaviour owner;
+        internal string method;
         internal float waitUntil;
         internal bool done;
     }

@@ -388,6 +388,10 @@ public class GUI_MessageBox : MonoBehaviour
 	//Yes
 	private void OnSelectYes()
 	{
+		if(isWaitForSomeThing)
+		{
+			return;
+		}
 		localicoIndicatorL=indicatorSelected;
 		localicoIndicatorR=indicator;
 		
@@ -404,6 +408,10 @@ public class GUI_MessageBox : MonoBehaviour
 	//No
 	private void OnSelectNo()
 	{
+		if(isWaitForSomeThing)
+		{
+			return;
+		}
 		localicoIndicatorL=indicator;
 		localicoIndicatorR=indicatorSelected;
 		

@@ -417,6 +417,10 @@ public class GUI_MessageDonate : MonoBehaviour
 	//Yes
 	private void OnSelectYes()
 	{
+		if(isWaitForSomeThing)
+		{
+			return;
+		}
 		localicoIndicatorL=indicatorSelected;
 		localicoIndicatorR=indicator;
 		
@@ -433,6 +437,10 @@ public class GUI_MessageDonate : MonoBehaviour
 	//No
 	private void OnSelectNo()
 	{
+		if(isWaitForSomeThing)
+		{
+			return;
+		}
 		localicoIndicatorL=indicator;
 		localicoIndicatorR=indicatorSelected;
 		

@@ -110,6 +110,10 @@ public class GUI_Tooltip : MonoBehaviour {
                                 rectText.width = textImage.width;
                                 rectText.height = textImage.height;
                             }
+                            else
+                            {
+                                textImage = null;
+                            }
                             typeToolTip = toolTipData.typeToolTip;
                         
                     		targetRect = toolTipData.targetRect;
@@ -134,6 +138,7 @@ public class GUI_Tooltip : MonoBehaviour {
 	            				break;
 						}
             
+                		StopCoroutine("Exit");
                 		enabled = true;
 
                 		GUI_Joystick.joystick.enabled = false;

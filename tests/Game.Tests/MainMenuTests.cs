@@ -149,6 +149,13 @@ public class MainMenuTests
         d.Run("up", "frames 30");
         Assert.False(tooltip.enabled);
         Assert.False(Driver.Get<PanelFileBrowser>("PanelFileBrowser").enabled);
+
+        // With a hide delay longer than the hold: the pointer away for a while, then the tooltip shown again stays.
+        tooltip.secondsDelayHide = 2;
+        d.Run("down 600 680", "frames 60", "drag 600 300", "frames 10", "drag 600 680", "up", "down 600 680", "frames 60");
+        Assert.True(tooltip.enabled);
+        d.Run("frames 60");
+        Assert.True(tooltip.enabled);
     }
 
     [Fact]

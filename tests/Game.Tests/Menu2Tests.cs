@@ -30,6 +30,11 @@ public class Menu2Tests
         Assert.NotNull(Driver.Drawn("icoBtnAnimateCameraON"));
         Assert.False(Driver.Find("Animated Camera").activeSelf || Driver.Get<Camera>("Animated Camera").enabled);
         Assert.True(Driver.Get<Camera>("Main Camera").enabled);
+
+        // Rain switched off while the animated camera runs: no camera keeps raining.
+        d.Run("press icoBtnAnimateCameraON", "press icoSettings", "press icoSeasons", "press iconSummer", "press icoSunny");
+        Assert.False(Raining("Rain FPC"));
+        Assert.False(Raining("Rain Animated"));
     }
 
     [Fact]
@@ -53,9 +58,11 @@ public class Menu2Tests
         GUI_MessageQuit quit = Driver.Get<GUI_MessageQuit>("GUI_MessageQuit");
         Assert.True(donate.enabled);
         Assert.False(quit.enabled);
-        d.Run("press No", "frames 30");
+        // The Yes indicator pressed while No waits out its delay changes nothing.
+        d.Run("press No", "press indicator", "frames 60");
         Assert.False(donate.enabled);
         Assert.True(quit.enabled);
+        Assert.DoesNotContain("Purchase failed", Driver.Get<DonateButton>("DonateButton").payStatus);
         d.Run("press No", "frames 30", "press icoRigthButtonExit", "press Yes", "frames 90");
         Assert.Contains("Purchase failed", Driver.Get<DonateButton>("DonateButton").payStatus);
         Assert.False(PlayerPrefs.HasKey("OncePay"));

@@ -83,6 +83,23 @@ public class WeatherTests
     }
 
     [Fact]
+    public void EachTerrainTakesItsOwnTexturesAndAnUnassignedSlotKeepsItsOwn()
+    {
+        Driver d = new Driver().Run("frames 40");
+        GameObject hill = new GameObject("Hill");
+        hill.AddComponent<Terrain>().terrainData = new TerrainData { splatPrototypes = new[] { new SplatPrototype { texture = GameScene.Blank("HillGrass", 512, 512) } } };
+        TerrainWeather weather = hill.AddComponent<TerrainWeather>();
+        weather.Suny = new[] { GameScene.Blank("HillGrass", 512, 512) };
+        weather.Cloudy = new[] { GameScene.Blank("HillCloudy", 512, 512) };
+        weather.Snow = new[] { GameScene.Blank("HillSnow", 512, 512) };
+        Driver.Get<TerrainWeather>("Terrain").Cloudy[1] = null;
+
+        d.Run("press icoSettings", "press icoSeasons", "press iconSummer", "press icoCloudy");
+        Assert.Equal("HillCloudy", hill.GetComponent<Terrain>().terrainData.splatPrototypes[0].texture.name);
+        Assert.Equal(new[] { "GrassCloudy", "Earth" }, Splats());
+    }
+
+    [Fact]
     public void Menu2ShadowsFollowTheWeather()
     {
         Driver d = Seasons("menu2", "iconSummer").Run("press icoRain");

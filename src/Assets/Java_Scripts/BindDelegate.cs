@@ -126,6 +126,9 @@ public class BindDelegate {
 	/// <returns>The last function name.</returns>
 	public string GetLastFunctionName()
 	{
+		if(_anyFunction==null){
+			return null;
+		}
 		int index = GetCountFunctions() - 1;
 		return _anyFunction.GetInvocationList()[index].Method.Name;
 	}

@@ -136,6 +136,10 @@ public class DynamicHorizontalSlider : MonoBehaviour {
 
 		viewCountCentterTexture = (int)Mathf.Round((userWidth - leftPieceOfTexture.width - rightPieceOfTexture.width) / centerPieceOfTexture.width);
 
+		if(horizontalSliderTexture2D!=null)
+		{
+			Destroy(horizontalSliderTexture2D);
+		}
 		horizontalSliderTexture2D = GenericTextureHorizontalSlider(viewCountCentterTexture);
 		float _delta = userWidth - (viewCountCentterTexture * centerPieceOfTexture.width + leftPieceOfTexture.width + rightPieceOfTexture.width);
 
@@ -164,6 +168,10 @@ public class DynamicHorizontalSlider : MonoBehaviour {
 
 		viewCountCentterTexture = (int)Mathf.Round((userWidth - leftPieceOfTexture.width - rightPieceOfTexture.width) / centerPieceOfTexture.width);
 
+		if(horizontalSliderTexture2D!=null)
+		{
+			Destroy(horizontalSliderTexture2D);
+		}
 		horizontalSliderTexture2D = GenericTextureHorizontalSlider(viewCountCentterTexture);
 		float _delta = userWidth - (viewCountCentterTexture * centerPieceOfTexture.width + leftPieceOfTexture.width + rightPieceOfTexture.width);
 		

@@ -469,7 +469,7 @@ public class GUI_MainMenu1 : MonoBehaviour
 	
 	public void OnSetDefaultPosition()
 	{
-		viewColorPanel.positionPanel.y = Screen.height-heigthLeftAndRightButtons - viewTexturesPanel.positionPanel.height;
+		viewColorPanel.positionPanel.y = Screen.height-heigthLeftAndRightButtons - viewColorPanel.positionPanel.height;
 		viewTexturesPanel.positionPanel.y = Screen.height-heigthLeftAndRightButtons - viewTexturesPanel.positionPanel.height;
 	
 		SetCurrentIcons();
@@ -485,7 +485,7 @@ public class GUI_MainMenu1 : MonoBehaviour
 		_widthSeparator = icoSeparator.width;
 		_heigthSeparator = icoSeparator.height;
 		
-		_icoJump = icoJump;
+		_icoJump = lastJumpsState? icoJumpSelection : icoJump;
 		
 		if(bindDelegateCenterPanel.GetCountFunctions() > 0)
 			_rigthButtonTexture = icoRigthButtonBackSpace;
@@ -2093,7 +2093,7 @@ public class GUI_MainMenu1 : MonoBehaviour
 			if(hideLeft == false)
 			{
 				rectShadowLangLeft.width = imgShadowLangLeft.width;
-				rectShadowLangLeft.height = imgShadowLangLeft.width;	
+				rectShadowLangLeft.height = imgShadowLangLeft.height;	
 				GUI.DrawTexture(rectShadowLangLeft, imgShadowLangLeft); 
 			}
 			
@@ -2101,7 +2101,7 @@ public class GUI_MainMenu1 : MonoBehaviour
 			{
 				rectShadowLangRight.x = _widthCenter - imgShadowLangRight.width;
 				rectShadowLangRight.width = imgShadowLangRight.width;
-				rectShadowLangRight.height = imgShadowLangRight.width;
+				rectShadowLangRight.height = imgShadowLangRight.height;
 				GUI.DrawTexture(rectShadowLangRight, imgShadowLangRight);
 			}
 			if(floatFlagsPanel.x > 50) floatFlagsPanel.x = 50;
@@ -2649,6 +2649,8 @@ public class GUI_MainMenu1 : MonoBehaviour
 		
 		seasonsSelection[0] = false;
 		weatherSummerSelection[numberWeather] = false;
+		
+		SendIsWinter(false);
 	}
 	
 	private void CloudyAndSnowEnabled(int numberWeather)

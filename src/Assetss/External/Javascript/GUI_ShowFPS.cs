@@ -15,9 +15,9 @@ public class ShowFPS : MonoBehaviour {
 	
 	//Values to follow FPS 
 	private string strMinFPS;
-	private float minFPS = -100000f;
+	private float minFPS = 100000f;
 	private string strMaxFPS;
-	private float maxFPS = 100000f;
+	private float maxFPS = -100000f;
 
     private float lastTime;
     public float timeUpdate = 0.3f;
@@ -34,13 +34,13 @@ public class ShowFPS : MonoBehaviour {
             strFPS = fps.ToString("0.0");
             
     		//Verify FPS
-    		if(minFPS < fps)
+    		if(minFPS > fps)
     		{  			
     			minFPS = fps;
     			strMinFPS =  fps.ToString("0.0");
     		}
     	
-    		if(maxFPS > fps)
+    		if(maxFPS < fps)
     		{
     			maxFPS = fps;
     			strMaxFPS = fps.ToString("0.0");

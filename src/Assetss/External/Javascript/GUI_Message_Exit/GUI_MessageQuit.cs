@@ -449,6 +449,10 @@ public class GUI_MessageQuit : MonoBehaviour
     
 	void OnSelectYes()
 	{
+        if(isWaitForSomeThing)
+        {
+            return;
+        }
         localicoIndicatorL = indicatorSelected;
         
         localicoIndicatorR = indicator;
@@ -473,6 +477,10 @@ public class GUI_MessageQuit : MonoBehaviour
 	
 	void OnSelectNo()
 	{
+        if(isWaitForSomeThing)
+        {
+            return;
+        }
         localicoIndicatorL = indicator;
             
         localicoIndicatorR = indicatorSelected;
