@@ -35,12 +35,18 @@ public class Driver
 /// <summary>A scene with the plane imported through the file browser and lying on the ground.</summary>
 public static class Imported
 {
-    public static Driver Start(params string[] args)
+    /// <summary>A new folder holding a copy of the named file of Data/.</summary>
+    public static string FolderWith(string file)
     {
         string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "fbx-" + System.Guid.NewGuid().ToString("N"));
         System.IO.Directory.CreateDirectory(folder);
-        System.IO.File.Copy(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Data", "plane.fbx"), System.IO.Path.Combine(folder, "plane.fbx"));
-        Driver d = new Driver(args.Concat(new[] { "folder=" + folder }).ToArray());
+        System.IO.File.Copy(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Data", file), System.IO.Path.Combine(folder, file));
+        return folder;
+    }
+
+    public static Driver Start(params string[] args)
+    {
+        Driver d = new Driver(args.Concat(new[] { "folder=" + FolderWith("plane.fbx") }).ToArray());
         if (args.Contains("touch")) d.Run("frames 5", "touch 0 began 40 680", "touch 0 ended 40 680", "frames 20");
         else d.Run("frames 40");
         return d.Run("press icoBtnBrowserON", "press defaultIconFBX", "frames 60");
@@ -50,9 +56,12 @@ public static class Imported
     public static GameObject Part { get { return Model.transform.GetChild(0).gameObject; } }
 
     /// <summary>Where the part is on the screen: "X Y" in GUI coordinates.</summary>
-    public static string At(float dx = 0, float dy = 0)
+    public static string At(float dx = 0, float dy = 0) { return At(Part, dx, dy); }
+
+    /// <summary>Where a part is on the screen: "X Y" in GUI coordinates.</summary>
+    public static string At(GameObject part, float dx = 0, float dy = 0)
     {
-        Vector2 p = Host.ScreenOf(Part.transform.position).Value;
+        Vector2 p = Host.ScreenOf(part.transform.position).Value;
         return (p.x + dx).ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + (p.y + dy).ToString(System.Globalization.CultureInfo.InvariantCulture);
     }
 

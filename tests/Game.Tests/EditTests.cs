@@ -153,22 +153,13 @@ public class EditTests
     [Fact]
     public void UndoActsOnThePartItRecordedAfterAnotherPartIsSelected()
     {
-        string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "fbx-" + System.Guid.NewGuid().ToString("N"));
-        System.IO.Directory.CreateDirectory(folder);
-        System.IO.File.Copy(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Data", "two.fbx"), System.IO.Path.Combine(folder, "two.fbx"));
-        Driver d = new Driver("folder=" + folder).Run("frames 40", "press icoBtnBrowserON", "press defaultIconFBX", "frames 60");
+        Driver d = new Driver("folder=" + Imported.FolderWith("two.fbx")).Run("frames 40", "press icoBtnBrowserON", "press defaultIconFBX", "frames 60");
         GameObject plane = Driver.Find("two").transform.GetChild(0).gameObject, side = Driver.Find("two").transform.GetChild(1).gameObject;
-        d.Run("down " + At(plane), "frames 55", "up", "press icoBtnSelectSubObjects", "click " + At(plane), "press icoCollisionOn");
+        d.Run("down " + Imported.At(plane), "frames 55", "up", "press icoBtnSelectSubObjects", "click " + Imported.At(plane), "press icoCollisionOn");
         Assert.False(plane.collider.enabled);
-        d.Run("click " + At(side), "press icoUndoOn");
+        d.Run("click " + Imported.At(side), "press icoUndoOn");
         Assert.True(plane.collider.enabled);
         Assert.True(side.collider.enabled);
-    }
-
-    static string At(GameObject part)
-    {
-        Vector2 p = Host.ScreenOf(part.transform.position).Value;
-        return p.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + p.y.ToString(System.Globalization.CultureInfo.InvariantCulture);
     }
 
     [Fact]
