@@ -564,32 +564,32 @@ public class Controllers : MonoBehaviour
 		else
 		// есть какое-то число тачей
 		{
-			Touch[] ts = Input.touches;
+			Touch[] touches = Input.touches;
 			
-			if (ts.Length >= 2) // пара тачей
+			if (touches.Length >= 2) // пара тачей
 			{
 				foreach (TouchZone touchZone in listTouchZone)
 				{
-					var topTouchZone1 = Controllers.GetTopLayer(ts[0].position);
-					var topTouchZone2 = Controllers.GetTopLayer(ts[1].position);
+					var topTouchZone1 = Controllers.GetTopLayer(touches[0].position);
+					var topTouchZone2 = Controllers.GetTopLayer(touches[1].position);
 					
 					if (topTouchZone1 != null && topTouchZone2 != null)
-						touchZone.SendFilterTouch(ts, topTouchZone1, topTouchZone2);
+						touchZone.SendFilterTouch(touches, topTouchZone1, topTouchZone2);
 				}
 			}
 			else // только один тач
 			{
 				foreach (TouchZone touchZone in listTouchZone)
 				{
-					var topTouchZone = Controllers.GetTopLayer(ts[0].position); // Найди топовый тач-слой в этих координатах
+					var topTouchZone = Controllers.GetTopLayer(touches[0].position); // Найди топовый тач-слой в этих координатах
 					if (topTouchZone == null)
 					{
 						GUI_DebugConsole.Print("No any topTouchZone ");
-						GUI_DebugConsole.Print("pos = " +  ts[0].position.ToString());
+						GUI_DebugConsole.Print("pos = " +  touches[0].position.ToString());
 						return;	
 					}
 					
-					touchZone.SendFilterTouch(ts, topTouchZone, null);
+					touchZone.SendFilterTouch(touches, topTouchZone, null);
 				}
 			}
 			
@@ -610,13 +610,13 @@ public class Controllers : MonoBehaviour
 			{
 				Type type = component.GetType();
 
-				var fI = type.GetField("touchLayer");
+				var touchLayerField = type.GetField("touchLayer");
 				
-				if (fI != null)
+				if (touchLayerField != null)
 				{
 					TouchZone touchZone = new TouchZone();
 					
-					touchZone.layer = (int) fI.GetValue(component);
+					touchZone.layer = (int) touchLayerField.GetValue(component);
 					touchZone.rect = (Rect) type.GetField("touchRect").GetValue(component);
 					
 					touchZone.objInstance = component;
@@ -672,12 +672,11 @@ public class Controllers : MonoBehaviour
     // возвращает топовый тач-слой в указанных координатах
     public static TouchZone GetTopLayer(Vector2 point)
     {
-    	Vector2 _point = point;
-		_point.y = Screen.height - _point.y;
+		point.y = Screen.height - point.y;
 		
 		for (int i = 0, i_max = Controllers.listTouchZone.Count; i < i_max; i++) // перебираем все слои 
     	{
-    		if (Controllers.listTouchZone[i].isActive && Controllers.listTouchZone[i].rect.Contains(_point)) // если координаты попали внутрь слое
+    		if (Controllers.listTouchZone[i].isActive && Controllers.listTouchZone[i].rect.Contains(point)) // если координаты попали внутрь слое
     		{
     			return Controllers.listTouchZone[i]; // то возвращаем его
     		}

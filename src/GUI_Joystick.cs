@@ -511,16 +511,16 @@ public class GUI_Joystick: MonoBehaviour
     /// <param name="userModeInput">Режим ввода пользователя.</param>
     public void OnSetUserManipulation3DModel(UserModeInput userModeInput)
     {
-        bool st = !(userModeInput == UserModeInput.None);
-        if (enabled && st)
+        bool is3DModelMode = !(userModeInput == UserModeInput.None);
+        if (enabled && is3DModelMode)
         {
             enabled = false;
         }
-        else if (userManipulation3DMode && !enabled && !st)
+        else if (userManipulation3DMode && !enabled && !is3DModelMode)
         {
             enabled = true;
         }
-        userManipulation3DMode = st;
+        userManipulation3DMode = is3DModelMode;
     }
     /// <summary>
     /// Событие нажатия кнопки с возможностью смены контроллеров или смены режимов контроллеров.
@@ -592,12 +592,12 @@ public class GUI_Joystick: MonoBehaviour
                 joystickRect4 = new Rect(joystickRect2.x - attractionRect.x, joystickRect2.y - attractionRect.y,
                     joystickRect2.width + attractionRect.width, joystickRect2.height + attractionRect.height);
 
-                float heuzi = joystickCenter.y - joystick.rowRotateHeight / 2;
+                float rowRotateY = joystickCenter.y - joystick.rowRotateHeight / 2;
 
-                leftRowRotate = new Rect(joystickRect3.x - rowRotateCenterIdent, heuzi,
+                leftRowRotate = new Rect(joystickRect3.x - rowRotateCenterIdent, rowRotateY,
                     joystick.rowRotateWidth, joystick.rowRotateHeight);
 
-                rightRowRotate = new Rect(joystickRect3.x + joystickRect3.width - joystick.rowRotateWidth + rowRotateCenterIdent, heuzi,
+                rightRowRotate = new Rect(joystickRect3.x + joystickRect3.width - joystick.rowRotateWidth + rowRotateCenterIdent, rowRotateY,
                     joystick.rowRotateWidth, joystick.rowRotateHeight);
 
                 UpdateToucheZone();
@@ -759,7 +759,7 @@ public class GUI_Joystick: MonoBehaviour
             else
             {
                 emulTouch.phase = TouchPhase.Moved;
-                emulTouch.deltaPosition = (Vector2)(tpos - emulTouch.position);
+                emulTouch.deltaPosition = tpos - emulTouch.position;
                 emulTouch.position = tpos;
             }
         }
@@ -1027,8 +1027,8 @@ public class GUI_Joystick: MonoBehaviour
             joystickRect.y = joystickRect2.y + joystickRect2.height - joystickRect.height;
         }
 
-        float xxx = (joystickRect.x - joystickCenter.x + joystickRect.width / 2) * joystickHorizontalSpeed / 50;
-        RotateAroundX(xxx);
+        float turnAngle = (joystickRect.x - joystickCenter.x + joystickRect.width / 2) * joystickHorizontalSpeed / 50;
+        RotateAroundX(turnAngle);
 
         float yPos = (joystickRect.y - joystickCenter.y + joystickRect.height / 2) * joystickHorizontalSpeed;
         ArcFPCKeyBoardControler.arcFPCKeyBoardControler.MoveZ(-yPos);
@@ -1039,12 +1039,9 @@ public class GUI_Joystick: MonoBehaviour
     /// <param name="position">Позиция поворота.</param>
     public void RotateCamera(Vector2 position)
     {
-        float turnLeftOrRight = position.x;
-        float ty = position.y;
+        RotateAroundX(position.x * joystickHorizontalSpeed);
 
-        RotateAroundX(turnLeftOrRight * joystickHorizontalSpeed);
-
-        RotateAroundY(ty * joystickVerticalSpeed);
+        RotateAroundY(position.y * joystickVerticalSpeed);
     }
     /// <summary>
     /// Событие поворота вокруг оси X робота.

@@ -27,7 +27,7 @@ public class GoToPointPosition : MonoBehaviour {
     private float _timeDoubleTap;
 
     
-    private int someOneFingerID = 0;
+    private int firstTapFingerID = 0;
     private bool isOneFingerTouch = false;
     private float timeSpeed;
 
@@ -62,14 +62,14 @@ public class GoToPointPosition : MonoBehaviour {
             {
                 if (t.phase == TouchPhase.Began)
                 {
-                    someOneFingerID = t.fingerId;
+                    firstTapFingerID = t.fingerId;
                     _timeDoubleTap = timeReadSpeed;
                     isOneFingerTouch = true;
                 }
             }
             else
             {
-                if (_timeDoubleTap > 0 && t.fingerId == someOneFingerID && t.phase == TouchPhase.Began)
+                if (_timeDoubleTap > 0 && t.fingerId == firstTapFingerID && t.phase == TouchPhase.Began)
                 {
                     isOneFingerTouch = false;
                     _timeDoubleTap = timeReadSpeed;
@@ -79,11 +79,9 @@ public class GoToPointPosition : MonoBehaviour {
                     RaycastHit raycastHit = new RaycastHit();
                     if (Physics.Raycast(ray, out raycastHit, 10000, ~(1 << layerMaskNotGoToPoint)))
                     {
-                        GameObject GO = raycastHit.collider.gameObject;
-                       
                         CreateDirectionObject(raycastHit.point);
                        
-                        GUI_DebugConsole.Print(GO.name);
+                        GUI_DebugConsole.Print(raycastHit.collider.gameObject.name);
 
 
                     }
@@ -232,12 +230,12 @@ public class GoToPointPosition : MonoBehaviour {
 
         if (isTouchMode)
         {
-            DebugUpdateMultitouch();
+            UpdateDoubleTapTimer();
         }
         else
         {
 
-            DebugUpdateMouseLookFunction();
+            UpdateMouseDoubleClick();
 
         }        
 
@@ -317,7 +315,7 @@ public class GoToPointPosition : MonoBehaviour {
         }
     }
 
-    private void DebugUpdateMultitouch()
+    private void UpdateDoubleTapTimer()
     {
         if (isOneFingerTouch)
         {
@@ -331,7 +329,7 @@ public class GoToPointPosition : MonoBehaviour {
         }
     }
 
-    private void DebugUpdateMouseLookFunction()
+    private void UpdateMouseDoubleClick()
     { 
         if (Input.GetMouseButtonUp(0))
         {           

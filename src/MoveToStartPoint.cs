@@ -12,11 +12,10 @@ public class MoveToStartPoint : MonoBehaviour  {
 
     private void Start()
     {
-        GameObject GOStartPoint = GameObject.Find(gameObjectGizmoName);        
-        if (GOStartPoint != null)
+        GameObject startPoint = GameObject.Find(gameObjectGizmoName);        
+        if (startPoint != null)
         {            
-            Transform startPointTransform = GOStartPoint.transform;
-            Transform transform = gameObject.transform;
+            Transform startPointTransform = startPoint.transform;
             transform.position = startPointTransform.position;
             transform.rotation = startPointTransform.rotation;
             SendStartPosition(startPointTransform);

@@ -120,9 +120,9 @@ public class GUIElementWrapper
 	{
 		if(function!=null)
 		{
-			Vector2 v2 = (Vector2)Input.mousePosition;
-			v2.y = Screen.height - v2.y;
-			if ( Input.GetMouseButtonUp(0) && positionShadow.Contains( v2 ) ) 
+			Vector2 mousePosition = Input.mousePosition;
+			mousePosition.y = Screen.height - mousePosition.y;
+			if ( Input.GetMouseButtonUp(0) && positionShadow.Contains( mousePosition ) ) 
 			{
 				function();
 			}
@@ -133,13 +133,13 @@ public class GUIElementWrapper
 	{
 		if(function!=null)
 		{
-			foreach(Touch th in touches)
+			foreach(Touch touch in touches)
 			{
-				if(th.phase == TouchPhase.Began)
+				if(touch.phase == TouchPhase.Began)
 				{
-					Vector2 thPosition = th.position;
-					thPosition.y = Screen.height - thPosition.y;
-					if( positionShadow.Contains(thPosition))
+					Vector2 touchPosition = touch.position;
+					touchPosition.y = Screen.height - touchPosition.y;
+					if( positionShadow.Contains(touchPosition))
 					{
 						function();
 					}

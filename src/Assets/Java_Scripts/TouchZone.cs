@@ -93,11 +93,11 @@ public class TouchZone
 			UnregisterAllTouch();
 			
 			//пояснения в функции SendFilterTouch
-			MemberInfo[] methodInfo = typeInstance.GetMembers(); 
+			MemberInfo[] members = typeInstance.GetMembers(); 
 			
-			foreach(MemberInfo methodInfoth in methodInfo)
+			foreach(MemberInfo member in members)
 			{
-				if(methodInfoth.Name=="OnNoTouches")
+				if(member.Name=="OnNoTouches")
 				{
 					typeInstance.InvokeMember("OnNoTouches",BindingFlags.InvokeMethod | BindingFlags.Public | BindingFlags.Instance, null, objInstance, null);
 					break;
