@@ -33,7 +33,7 @@ public class GUI_User3DModelControl : MonoBehaviour
     private int lastFingerID0;
     private int lastFingerID1;
     private float lastAccuracy;
-    private float stroreAngle0;
+    private float storeAngle0;
     private struct SelectedObject
     {
         public GameObject obj;
@@ -43,7 +43,7 @@ public class GUI_User3DModelControl : MonoBehaviour
     private struct SubObjectData
     {
         public GameObject subObject;
-        public Material storyMaterial;
+        public Material storedMaterial;
         public bool isUserAction;
     }
     private UserModeInput userModeInput;
@@ -76,7 +76,7 @@ public class GUI_User3DModelControl : MonoBehaviour
     private bool fingerIsMoved = false;
     private bool fingerIsEnded = false;
 
-    private GameObject story2LasRootObject;
+    private GameObject storedLastRootObject;
 
     //---------------------------
     private bool isTouchMode = false;
@@ -84,7 +84,7 @@ public class GUI_User3DModelControl : MonoBehaviour
     private float lastTimePoint = 0;
     private bool isConditionTouch = false;
 
-    private float lastlineLenght;
+    private float lastLineLength;
     private int haltCount;
     private Material[] tempMaterials = null;
     private struct RGBColor
@@ -94,7 +94,7 @@ public class GUI_User3DModelControl : MonoBehaviour
         public int B;
     }
 
-    private List<Collider> listDisableCooladersObjects;
+    private List<Collider> listDisabledColliders;
     private int lastFingerID;
     private int fingerNowSelected;
     private bool isOneTap = false;
@@ -123,7 +123,7 @@ public class GUI_User3DModelControl : MonoBehaviour
     public GameObject lastSelectedSubObject;
 
     //--------------Hystory-----------
-    private bool lastSomthingListSended;
+    private bool lastSomethingListSended;
     private bool lastNothingListSended;
     private bool isActionUndo;
     private class DataMaterial 
@@ -205,7 +205,7 @@ public class GUI_User3DModelControl : MonoBehaviour
         try
         {
             //-------------------------------------------------
-            //------Много пальцев задействует юнити 3D обькты--
+            //------Много пальцев задействует Unity 3D обькты--
             //передаём последнюю позицию для поворотов и приближения
             
             invertPosition0.x = touches[0].position.x;
@@ -242,7 +242,7 @@ public class GUI_User3DModelControl : MonoBehaviour
                 isAxisStore = true;
                 isAxisStore2 = true;
                 lastTouchPoint0 = touches[0].position;
-                stroreAngle0 = 0.0f;
+                storeAngle0 = 0.0f;
                 isStoryBegin = true;
             }
             else if (firstFingerEndedOrCanceled)
@@ -296,9 +296,9 @@ public class GUI_User3DModelControl : MonoBehaviour
 
                 UpdateVisio(lastTouchPoint0, lastTouchPoint1, lastCenterPoint);
 
-                stroreAngle0 = 0.0f;
+                storeAngle0 = 0.0f;
                 isStoryBegin = true;
-                lastlineLenght = Mathf.Abs(touches[1].position.x - touches[0].position.x);
+                lastLineLength = Mathf.Abs(touches[1].position.x - touches[0].position.x);
             }
             else if (secondFingerEndedOrCanceled)
             {
@@ -336,7 +336,7 @@ public class GUI_User3DModelControl : MonoBehaviour
 
                     if (touches[0].phase == TouchPhase.Ended && !fingerIsMoved)
                     {
-                        bool stateWasDoColliders = StoryCollaiders();
+                        bool stateWasDoColliders = StoreColliders();
                         GameObject subGameObject;
                         GameObject rootGameObject;
                         if (IsUserSelectSomeSubObjects(touches[0].position,
@@ -362,7 +362,7 @@ public class GUI_User3DModelControl : MonoBehaviour
                         }
                         if (stateWasDoColliders)
                         {
-                            DisableStoryCollaidersAndClearStory();
+                            DisableStoredCollidersAndClearStore();
                         }
                         fingerIsBegin = false;
                     }
@@ -376,10 +376,10 @@ public class GUI_User3DModelControl : MonoBehaviour
                     switch (userModeInput)
                     {
                         case UserModeInput.Moving:
-                            SlelectedMivingY(touches[0], touches[1]);
+                            SelectedMovingY(touches[0], touches[1]);
                             break;
                         case UserModeInput.Rotating:
-                            SlelectedChangeRotatonForward(lastTouchPoint0, 
+                            SelectedChangeRotationForward(lastTouchPoint0, 
                                                           lastTouchPoint1, 
                                                           touches[0], 
                                                           touches[1]);
@@ -393,10 +393,10 @@ public class GUI_User3DModelControl : MonoBehaviour
                     switch (userModeInput)
                     {
                         case UserModeInput.Moving:
-                            SlelectedMiving(touches[0]);
+                            SelectedMoving(touches[0]);
                             break;
                         case UserModeInput.Rotating:
-                            SlelectedChangeRotaton(touches[0]);
+                            SelectedChangeRotation(touches[0]);
                             break;
                     }
                 }
@@ -421,7 +421,7 @@ public class GUI_User3DModelControl : MonoBehaviour
         secondFingerMoved = false;
         secondFingerEndedOrCanceled = false;
         isWhileMouseReadInput = false;
-        stroreAngle0 = 0.0f;
+        storeAngle0 = 0.0f;
         isStoryBegin = true;
     }
 
@@ -469,7 +469,7 @@ public class GUI_User3DModelControl : MonoBehaviour
 
         if (!isColored && lastIsColored)
         {
-            isColored = SetColeredChildrenObjects(lastSelectedRootObject, isColored);
+            isColored = SetColoredChildrenObjects(lastSelectedRootObject, isColored);
         }
         
         if (userModeInput == UserModeInput.Moving ||
@@ -509,17 +509,17 @@ public class GUI_User3DModelControl : MonoBehaviour
 
                 if (isColored) //включен режим покраски
                 {
-                    story2LasRootObject = lastSelectedRootObject;
+                    storedLastRootObject = lastSelectedRootObject;
 
                     UnSelectedAllElementRootObject();
 
-                    lastSelectedRootObject = story2LasRootObject;
+                    lastSelectedRootObject = storedLastRootObject;
                     SelectedAllElementRootObject(lastSelectedRootObject, materialSelectedAllSubObjects);
-                    isColored = SetColeredChildrenObjects(lastSelectedRootObject, true);
+                    isColored = SetColoredChildrenObjects(lastSelectedRootObject, true);
                 }
                 else
                 {
-                    isColored = SetColeredChildrenObjects(lastSelectedRootObject, isColored);
+                    isColored = SetColoredChildrenObjects(lastSelectedRootObject, isColored);
                 }
                 break;
             case UserModeInput.DeleteSelectedObjects:
@@ -582,7 +582,7 @@ public class GUI_User3DModelControl : MonoBehaviour
         UpdateToucheZone();
 
         if (listImportObjects == null) listImportObjects= new List<SelectedObject>();
-        listDisableCooladersObjects = new List<Collider>();
+        listDisabledColliders = new List<Collider>();
         ListsHistoryInit();
 
         StartTogle();
@@ -658,7 +658,7 @@ public class GUI_User3DModelControl : MonoBehaviour
 
     //*************************************************************
     //***Поворот выделенных объектов
-    private void SlelectedChangeRotaton(Touch touch0)
+    private void SelectedChangeRotation(Touch touch0)
     {
         if (isRotateXorY)
         {
@@ -686,7 +686,7 @@ public class GUI_User3DModelControl : MonoBehaviour
 
 
     //--------------вращение вокруг своей оси Z -------------
-    private void SlelectedChangeRotatonForward(Vector2 lastTouchPoint0, Vector2 lastTouchPoint1, 
+    private void SelectedChangeRotationForward(Vector2 lastTouchPoint0, Vector2 lastTouchPoint1, 
                                                Touch touch0, Touch touch1)
     {
         Vector2 A = touch0.position;
@@ -696,10 +696,10 @@ public class GUI_User3DModelControl : MonoBehaviour
         AB.y = B.y - A.y;
 
         //0.0 относительно горизонтальной оси экрана
-        float angleZ = Mathf.Atan2(AB.y, AB.x) * 57.29578f;
+        float angleZ = Mathf.Atan2(AB.y, AB.x) * Mathf.Rad2Deg;
         if (!isStoryBegin)
         {
-            float deltaAngle = angleZ - stroreAngle0;
+            float deltaAngle = angleZ - storeAngle0;
 
             foreach (SelectedObject go in listImportObjects)
             {
@@ -714,10 +714,10 @@ public class GUI_User3DModelControl : MonoBehaviour
             isStoryBegin = false;
         }
 
-        stroreAngle0 = angleZ;
+        storeAngle0 = angleZ;
     }
 
-    private void SlelectedChangeScale(Touch touch)
+    private void SelectedChangeScale(Touch touch)
     {
         float value = touch.deltaPosition.y * movingAccuracy / 12.0f;
 
@@ -726,23 +726,23 @@ public class GUI_User3DModelControl : MonoBehaviour
             if (go.isSelected)
             {
                 Transform trans = go.obj.transform;
-                Vector3 st = trans.localScale;
-                float newValue = st.x + value;
-                st.x = newValue;
-                st.y = newValue;
-                st.z = newValue;
-                trans.localScale = st;
+                Vector3 scale = trans.localScale;
+                float newValue = scale.x + value;
+                scale.x = newValue;
+                scale.y = newValue;
+                scale.z = newValue;
+                trans.localScale = scale;
             }
         } 
     }
 
-    private void SlelectedMivingY(Touch touch1, Touch touch2)
+    private void SelectedMovingY(Touch touch1, Touch touch2)
     {
         float valueMovY = movingAccuracy * (touch1.deltaPosition.y +
                                         touch2.deltaPosition.y) / 2.0f;
 
-        float lineLenght = Mathf.Abs(touch2.position.x - touch1.position.x);
-        float diffLineLenghtValue = (lineLenght - lastlineLenght) * movingAccuracy / 800.0f;
+        float lineLength = Mathf.Abs(touch2.position.x - touch1.position.x);
+        float diffLineLengthValue = (lineLength - lastLineLength) * movingAccuracy / 800.0f;
 
         foreach (SelectedObject go in listImportObjects)
         {
@@ -751,12 +751,12 @@ public class GUI_User3DModelControl : MonoBehaviour
                 Transform trans = go.obj.transform;
                 if (!isMoveYOrScale)
                 {
-                    Vector3 st = trans.localScale;
-                    float newValue = st.x + diffLineLenghtValue;
-                    st.x = newValue;
-                    st.y = newValue;
-                    st.z = newValue;
-                    trans.localScale = st;
+                    Vector3 scale = trans.localScale;
+                    float newValue = scale.x + diffLineLengthValue;
+                    scale.x = newValue;
+                    scale.y = newValue;
+                    scale.z = newValue;
+                    trans.localScale = scale;
                 }
                 else
                 {
@@ -764,10 +764,10 @@ public class GUI_User3DModelControl : MonoBehaviour
                 }
             }
         }
-        lastlineLenght = lineLenght;
+        lastLineLength = lineLength;
     }
 
-    private void SlelectedMiving(Touch touch)
+    private void SelectedMoving(Touch touch)
     {
         foreach (SelectedObject go in listImportObjects)
         {
@@ -786,7 +786,7 @@ public class GUI_User3DModelControl : MonoBehaviour
     //^^^^^^^^^^^Покраска^^^^^^^^^^^^^^^^^^^^^^^^^^^
     private void SetNewMaterial(GameObject subGameObject, Material newMaterials, int IDnewMaterial)
     {
-        if (GetCountSlectedObjects() >= 1)
+        if (GetCountSelectedObjects() >= 1)
         {
             lastMaterials = subGameObject.renderer.materials;//для апдайта покраски
             Material[] mats = new Material[] { newMaterials };
@@ -802,7 +802,7 @@ public class GUI_User3DModelControl : MonoBehaviour
                         SubObjectData subObj = listImportObjects[i].listSubObjectData[j];
                         if (subObj.subObject == subGameObject)
                         {
-                            subObj.storyMaterial = newMaterials;
+                            subObj.storedMaterial = newMaterials;
                             subObj.isUserAction = true;
                             listImportObjects[i].listSubObjectData[j] = subObj;
                             return;
@@ -888,7 +888,7 @@ public class GUI_User3DModelControl : MonoBehaviour
         for (int i = 0; i < max; i++)
         {
             colors32[i] = new Color32((byte)rgbColors[i].R, (byte)rgbColors[i].G, 
-                                      (byte)rgbColors[i].B, (byte)255);
+                                      (byte)rgbColors[i].B, 255);
         }
         return colors32;
     }
@@ -922,7 +922,7 @@ public class GUI_User3DModelControl : MonoBehaviour
         return tempMaterials;
     }
     
-    private bool SetColeredChildrenObjects(GameObject rootGO, bool state)
+    private bool SetColoredChildrenObjects(GameObject rootGO, bool state)
     {
         if (state)
         {
@@ -979,7 +979,7 @@ public class GUI_User3DModelControl : MonoBehaviour
                         GameObject obj = trans0.GetChild(j).gameObject;
                         if (selectedObject.listSubObjectData[j].subObject == obj)
                         {
-                            obj.renderer.materials = new Material[] {selectedObject.listSubObjectData[j].storyMaterial};
+                            obj.renderer.materials = new Material[] {selectedObject.listSubObjectData[j].storedMaterial};
                         }
                     }
                     return false;
@@ -1013,7 +1013,7 @@ public class GUI_User3DModelControl : MonoBehaviour
 
     //^^^^^^^ Список выбранных рут объектов ^^^^^^^^^
     //Количество выбранных объектов
-    private int GetCountSlectedObjects()
+    private int GetCountSelectedObjects()
     {
         int count = 0;
         foreach(SelectedObject go in listImportObjects)
@@ -1097,7 +1097,7 @@ public class GUI_User3DModelControl : MonoBehaviour
                             GameObject go = trans0.GetChild(j).gameObject;
                             if (listImportObjects[i].listSubObjectData[j].subObject == go)
                             {
-                                Material mat0 = listImportObjects[i].listSubObjectData[j].storyMaterial;
+                                Material mat0 = listImportObjects[i].listSubObjectData[j].storedMaterial;
                                 go.renderer.materials = new Material[] { mat0 };
                             }
                         }
@@ -1133,7 +1133,7 @@ public class GUI_User3DModelControl : MonoBehaviour
                         GameObject go = trans0.GetChild(j).gameObject;
                         if (listImportObjects[i].listSubObjectData[j].subObject == go)
                         {
-                            Material mat0 = listImportObjects[i].listSubObjectData[j].storyMaterial;
+                            Material mat0 = listImportObjects[i].listSubObjectData[j].storedMaterial;
                             go.renderer.materials = new Material[] { mat0 };
                         }
                     }
@@ -1185,7 +1185,7 @@ public class GUI_User3DModelControl : MonoBehaviour
             SubObjectData subObjectData;
             subObjectData = new SubObjectData();
             subObjectData.subObject = go;
-            subObjectData.storyMaterial = go.renderer.material;
+            subObjectData.storedMaterial = go.renderer.material;
             listSubObject.Add(subObjectData);
         }
         selectedObject.listSubObjectData = listSubObject;
@@ -1251,7 +1251,7 @@ public class GUI_User3DModelControl : MonoBehaviour
         }
     }
 
-    private bool StoryCollaiders()
+    private bool StoreColliders()
     {
         bool condition = listImportObjects != null && listImportObjects.Count > 0;
         if (!condition)
@@ -1269,31 +1269,31 @@ public class GUI_User3DModelControl : MonoBehaviour
                 Collider collider0 = trans.GetChild(j).gameObject.collider;
                 if (!collider0.enabled)
                 {
-                    listDisableCooladersObjects.Add(collider0);
+                    listDisabledColliders.Add(collider0);
                 }
             }
         }
 
-        max = listDisableCooladersObjects.Count;
+        max = listDisabledColliders.Count;
         for (int i = 0; i < max; i++)
         {
-            listDisableCooladersObjects[i].enabled = true;
+            listDisabledColliders[i].enabled = true;
         }
         return true;
     }
 
-    private void DisableStoryCollaidersAndClearStory()
+    private void DisableStoredCollidersAndClearStore()
     {
-        for (int i = 0, iMax = listDisableCooladersObjects.Count; i < iMax; i++)
+        for (int i = 0, iMax = listDisabledColliders.Count; i < iMax; i++)
         {
-            listDisableCooladersObjects[i].enabled = false;
+            listDisabledColliders[i].enabled = false;
         }
-        listDisableCooladersObjects.Clear();
+        listDisabledColliders.Clear();
     }
 
     private void SelectLogical(Vector2 position)
     {
-        bool stateWasDoColliders = StoryCollaiders();
+        bool stateWasDoColliders = StoreColliders();
         fingerNowSelected = -1;
 
         GameObject subGameObject;
@@ -1308,7 +1308,7 @@ public class GUI_User3DModelControl : MonoBehaviour
             
             if (isColored && condition && lastSelectedSubObject != subGameObject)
             {
-                SelectLogical2(subGameObject, rootGameObject);
+                SelectLogicalSubObject(subGameObject, rootGameObject);
                 fingerNowSelected = lastFingerID;
                 GUI_DebugConsole.Print("A fingerNowSelected");
             }
@@ -1325,7 +1325,7 @@ public class GUI_User3DModelControl : MonoBehaviour
         }
         if (stateWasDoColliders)
         {
-            DisableStoryCollaidersAndClearStory();
+            DisableStoredCollidersAndClearStore();
         }
     }
 
@@ -1346,7 +1346,7 @@ public class GUI_User3DModelControl : MonoBehaviour
         return false;
     }
 
-    private void SelectLogical2(GameObject subGameObject, GameObject rootGameObject)
+    private void SelectLogicalSubObject(GameObject subGameObject, GameObject rootGameObject)
     {
         if (lastSelectedSubObject == null)
         {
@@ -1367,9 +1367,9 @@ public class GUI_User3DModelControl : MonoBehaviour
 
         Collider tempCollider = lastSelectedSubObject.collider;
         bool stateTempCollVisible = false;
-        for (int i = 0, iMax = listDisableCooladersObjects.Count; i < iMax; i++)
+        for (int i = 0, iMax = listDisabledColliders.Count; i < iMax; i++)
         {
-            if (tempCollider == listDisableCooladersObjects[i])
+            if (tempCollider == listDisabledColliders[i])
             {
                 stateTempCollVisible = true;
                 break;
@@ -1476,14 +1476,14 @@ public class GUI_User3DModelControl : MonoBehaviour
     private void ColoredMode(GameObject go, Material lastMaterial)
     {
         go.renderer.materials = new Material[] { lastMaterial };
-        MonoBehaviour mono = (MonoBehaviour)go.GetComponent<MonoBehaviour>();
+        MonoBehaviour mono = go.GetComponent<MonoBehaviour>();
         if (mono != null) mono.enabled = false;
     }
 
     private void PolygonMode(GameObject go, Material lastMaterial)
     {
         go.renderer.materials = new Material[] { lastMaterial };
-        MonoBehaviour mono = (MonoBehaviour)go.GetComponent<MonoBehaviour>();
+        MonoBehaviour mono = go.GetComponent<MonoBehaviour>();
         
         
         if (mono == null)
@@ -1496,7 +1496,7 @@ public class GUI_User3DModelControl : MonoBehaviour
     private void ColoredAndPolygonMode(GameObject go, Material lastMaterial)
     {
         go.renderer.materials = new Material[] { lastMaterial, lastMaterial };
-        MonoBehaviour mono = (MonoBehaviour)go.GetComponent<MonoBehaviour>();
+        MonoBehaviour mono = go.GetComponent<MonoBehaviour>();
         if (mono == null)
         {
             mono = go.AddComponent(typeof(SharpScriptWireFrameLineRenderer)) as MonoBehaviour;
@@ -1538,7 +1538,7 @@ public class GUI_User3DModelControl : MonoBehaviour
                 {
                     if (listImportObjects[i].listSubObjectData[j].subObject == obj)
                     {
-                        return listImportObjects[i].listSubObjectData[j].storyMaterial;
+                        return listImportObjects[i].listSubObjectData[j].storedMaterial;
                     }
                 }
             }
@@ -1568,9 +1568,9 @@ public class GUI_User3DModelControl : MonoBehaviour
         listHistoryBaseType.Push(baseHistory);
 
         //если есть данные в истории то подсвечиваем кнопку Undo
-        if (!lastSomthingListSended && listHistoryBaseType.Count > 0)
+        if (!lastSomethingListSended && listHistoryBaseType.Count > 0)
         { 
-            lastSomthingListSended =  true;
+            lastSomethingListSended =  true;
             lastNothingListSended = false;
             SendSetUndoButtonUser3DModel(true);
             
@@ -1617,7 +1617,7 @@ public class GUI_User3DModelControl : MonoBehaviour
         if (!lastNothingListSended && listHistoryBaseType.Count < 1)
         {
             lastNothingListSended = true;
-            lastSomthingListSended = false;
+            lastSomethingListSended = false;
             SendSetUndoButtonUser3DModel(false);
         }
     }
@@ -1628,7 +1628,7 @@ public class GUI_User3DModelControl : MonoBehaviour
         if (!lastNothingListSended)
         {
             lastNothingListSended = true;
-            lastSomthingListSended = false;
+            lastSomethingListSended = false;
             SendSetUndoButtonUser3DModel(false);
         }
     }
