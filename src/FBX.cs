@@ -182,9 +182,7 @@ public class FBX : MonoBehaviour
             return null;
         }
 
-        tempFile = "file://" + tempFile;
-
-        return tempFile;
+        return "file://" + tempFile;
     }
 
     /// <summary>
@@ -258,7 +256,7 @@ public class FBX : MonoBehaviour
 
 
             GameObject gmo = this.CreateGameObject(model);
-            AddMesh3("Mesh", gmo, Color.white,
+            AddPolygonMesh("Mesh", gmo, Color.white,
                        geometry.GetProperty<float[]>("Vertex"),
                        geometry.GetProperty<int[]>("VertexIndex"),
                        geometry.GetProperty<float[]>("UV"));
@@ -272,11 +270,9 @@ public class FBX : MonoBehaviour
 
         gameObject.transform.LookAt(userMainCamera.transform.position);
 
-        Transform t= transform;
-    
-        for(int count=t.childCount, n=0;n<count;n++)
+        for(int count=transform.childCount, n=0;n<count;n++)
         {
-            GameObject subObject=t.GetChild(n).gameObject;
+            GameObject subObject=transform.GetChild(n).gameObject;
             subObject.layer=layerFbxSubObject;
             subObject.renderer.materials=this.userMaterials;
         }
@@ -432,7 +428,7 @@ public class FBX : MonoBehaviour
         gmo.AddComponent<MeshRenderer>().renderer.material.color = col;
     }
 
-    public void AddMesh3(string name, GameObject gmo, Color col, float[] vertices, int[] vertexIndex, float[] uv)
+    public void AddPolygonMesh(string name, GameObject gmo, Color col, float[] vertices, int[] vertexIndex, float[] uv)
     {
         Mesh fbxMesh = new Mesh();
         fbxMesh.name = name;
@@ -462,13 +458,13 @@ public class FBX : MonoBehaviour
                     );
             }
 
-            Vector2[] UvGen=RecalculateUV(uv, verts.Length);
+            Vector2[] generatedUV=RecalculateUV(uv, verts.Length);
 
             fbxMesh.vertices = verts;
             fbxMesh.triangles = vertexIndex;
-            fbxMesh.uv = UvGen;
-            fbxMesh.uv1 = UvGen;
-            fbxMesh.uv2 = UvGen;
+            fbxMesh.uv = generatedUV;
+            fbxMesh.uv1 = generatedUV;
+            fbxMesh.uv2 = generatedUV;
         }
 
         fbxMesh.RecalculateNormals();
@@ -490,23 +486,23 @@ public class FBX : MonoBehaviour
 
         int count = countUV * 2;
         // Теперь все значения UV-координат записываются в ОДНУ строку.
-        float[] Mass = new float[count];
+        float[] uvValues = new float[count];
         
         for (int i = 0; i < count; i++)
         {
-            Mass[i] = uv[uv.Length - count + i];
+            uvValues[i] = uv[uv.Length - count + i];
         }
 
         count = countUV;// Сохраняем количество точек
-        Vector2[] UvMassGen = new Vector2[count];
+        Vector2[] generatedUV = new Vector2[count];
         for (int i = 0; i < count; i++)
         {
-            UvMassGen[i] = new Vector2(Mass[i*2], Mass[i*2+1]);
+            generatedUV[i] = new Vector2(uvValues[i*2], uvValues[i*2+1]);
         }
-        return UvMassGen;
+        return generatedUV;
     }
 
-    public void AddMesh2(string name, GameObject gmo, Color col, float[] vertices, int[] vertexIndex, float[] uv)
+    public void AddMirroredMesh(string name, GameObject gmo, Color col, float[] vertices, int[] vertexIndex, float[] uv)
     {
         Mesh fbxMesh = new Mesh();
         fbxMesh.name = name;
@@ -525,17 +521,17 @@ public class FBX : MonoBehaviour
         }
 
         // Переворачиваем значения массива:
-        var mirror_verts2 = verts.Reverse().ToArray<Vector3>();
+        var mirroredVerts = verts.Reverse().ToArray<Vector3>();
 
 
-        Vector2[] UvMassGen=RecalculateUV(uv, verts.Length);
+        Vector2[] generatedUV=RecalculateUV(uv, verts.Length);
 
         fbxMesh.triangles = vertexIndex;
-        fbxMesh.vertices = mirror_verts2;
+        fbxMesh.vertices = mirroredVerts;
         fbxMesh.RecalculateNormals();
-        fbxMesh.uv = UvMassGen;
-        fbxMesh.uv1 = UvMassGen;
-        fbxMesh.uv2 = UvMassGen;
+        fbxMesh.uv = generatedUV;
+        fbxMesh.uv1 = generatedUV;
+        fbxMesh.uv2 = generatedUV;
 
         /// создать фильтр меша и прикрепить данные меша
         gmo.AddComponent<MeshFilter>().mesh = fbxMesh;
@@ -576,14 +572,12 @@ public class FBX : MonoBehaviour
 
                 /// -- GEOMETRIES
                 case "Geometry:":
-                    FBXElement g = ParseGeometry(reader);
-                    geometries.Add(g);
+                    geometries.Add(ParseGeometry(reader));
                     break;
 
                 /// -- MODELS
                 case "Model:":
-                    FBXElement m = ParseModel(reader);
-                    geometries.Add(m);
+                    geometries.Add(ParseModel(reader));
                     break;
 
                 /// -- CONNECTIONS
@@ -771,14 +765,14 @@ public class FBX : MonoBehaviour
                     break;
 
                 case "LayerElementUV:":
-                    float[] ParseUV = ParseLayerElementUV(reader);
+                    float[] parsedUV = ParseLayerElementUV(reader);
       
-                    int count = ParseUV.Length - 2;// Пропускаем первые две строки
+                    int count = parsedUV.Length - 2;// Пропускаем первые две строки
                    
                     float[] uv = new float[count];
                     for (int i = 0; i < count; i++)
                     {
-                        uv[i] = ParseUV[i + 2];
+                        uv[i] = parsedUV[i + 2];
                     }
                     element.SetProperty<float[]>("UV", uv);
                     break;

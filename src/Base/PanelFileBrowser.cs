@@ -29,7 +29,7 @@ public class PanelFileBrowser : MonoBehaviour
 	public Transform targetCameraTransform;
 	
 	private Touch touch;
-	private Touch curentTouch;
+	private Touch currentTouch;
 	private Vector2 fingerPosition;
 	
 	private bool startLerp = false;
@@ -41,7 +41,7 @@ public class PanelFileBrowser : MonoBehaviour
 	private GUIContent guiContentFBX;
 	
 	private string[] currentLogicalDrivers;
-	private string lastFolderPuth;
+	private string lastFolderPath;
 	private string _pathtextFieldString;
 	private float FileIconSize;
 	
@@ -95,7 +95,7 @@ public class PanelFileBrowser : MonoBehaviour
 	public float valueTime2;
 		
 	private Rect selectedRect;
-	private string slectedData;
+	private string selectedData;
 	
 	private Vector2 currentPositionTouch;
 	private Vector2 currentInvertPositionTouch;
@@ -130,25 +130,25 @@ public class PanelFileBrowser : MonoBehaviour
 			return;
 		try
 		{	
-			curentTouch = touches[0];
+			currentTouch = touches[0];
 			
-			Vector2 currentTouchPosition = curentTouch.position;
+			Vector2 currentTouchPosition = currentTouch.position;
 			currentTouchPosition.y = Screen.height - currentTouchPosition.y;
 			
 			currentInvertPositionTouch = currentTouchPosition;
 			
 			if (_innerRectFileBrowserWindow.Contains(currentTouchPosition))
 			{									
-				if (curentTouch.phase == TouchPhase.Began)
+				if (currentTouch.phase == TouchPhase.Began)
 				{				
 					isDragText=false;									
 				}
-				else if (curentTouch.phase == TouchPhase.Moved)									
+				else if (currentTouch.phase == TouchPhase.Moved)									
 				{
 					isDragText = true;
 					
-					lastDeltaTime = curentTouch.deltaTime;
-					lastDeltaPosition = curentTouch.deltaPosition.y;
+					lastDeltaTime = currentTouch.deltaTime;
+					lastDeltaPosition = currentTouch.deltaPosition.y;
 					endXPosition = _scrollPositionBottomCenterPanel.y + lastDeltaPosition / lastDeltaTime * valueTime;
 					
 					scrollVelocity = 1.0f;
@@ -156,8 +156,8 @@ public class PanelFileBrowser : MonoBehaviour
 				
 			}
 			
-			isBeginOrStateTouch = curentTouch.phase == TouchPhase.Began || curentTouch.phase == TouchPhase.Stationary;
-			isEndOrCancelTouch = curentTouch.phase == TouchPhase.Canceled || curentTouch.phase == TouchPhase.Ended;
+			isBeginOrStateTouch = currentTouch.phase == TouchPhase.Began || currentTouch.phase == TouchPhase.Stationary;
+			isEndOrCancelTouch = currentTouch.phase == TouchPhase.Canceled || currentTouch.phase == TouchPhase.Ended;
 											
 			if (!isDragText && !isBeginOrStateTouch && isEndOrCancelTouch && isSelectedRect && selectedRect.Contains(currentTouchPosition))
 			{
@@ -167,24 +167,24 @@ public class PanelFileBrowser : MonoBehaviour
 				{								
 					isOpenDir = false;
 					GUI_DebugConsole.Print("OpenDirectory");
-					OpenDirectory(slectedData);				
+					OpenDirectory(selectedData);				
 				}
 				else if (isLoadFBX)
 				{
 					isLoadFBX = false;
 					GUI_DebugConsole.Print("LoadObjects");
-					LoadObjects(slectedData);
+					LoadObjects(selectedData);
 				}
 				isSelectedRect = false;
 				isBeginOrStateTouch = false;
 				isEndOrCancelTouch = false;
 			}			
 		}
-		catch (System.Exception _exeption)
+		catch (System.Exception exception)
 		{
-			GUI_DebugConsole.Print(_exeption.ToString());
+			GUI_DebugConsole.Print(exception.ToString());
 			
-			GUI_DebugConsole.Print("135 PanelFileBrowser.cs " + _exeption.ToString());
+			GUI_DebugConsole.Print("135 PanelFileBrowser.cs " + exception.ToString());
 			busyUpdate = false;
 		}		
 	}
@@ -208,9 +208,9 @@ public class PanelFileBrowser : MonoBehaviour
 			if (isTouchMode)
 			UpdateToucheZone();
 		}
-		catch (System.Exception _exeption)
+		catch (System.Exception exception)
 		{
-			GUI_DebugConsole.Print("154 PanelFileBrowser.cs " + _exeption.ToString());		
+			GUI_DebugConsole.Print("154 PanelFileBrowser.cs " + exception.ToString());		
 		}
 	}
 	
@@ -223,9 +223,9 @@ public class PanelFileBrowser : MonoBehaviour
 			if (isTouchMode)
 			UpdateToucheZone();
 		}
-		catch (System.Exception _exeption)
+		catch (System.Exception exception)
 		{			
-			GUI_DebugConsole.Print("163 PanelFileBrowser.cs " + _exeption.ToString());
+			GUI_DebugConsole.Print("163 PanelFileBrowser.cs " + exception.ToString());
 		}
 	}
 	
@@ -276,9 +276,9 @@ public class PanelFileBrowser : MonoBehaviour
 			
 			UpdateToucheZone();
 		}
-		catch (System.Exception _exeption)
+		catch (System.Exception exception)
 		{					
-			GUI_DebugConsole.Print("215 PanelFileBrowser.cs " + _exeption.ToString());
+			GUI_DebugConsole.Print("215 PanelFileBrowser.cs " + exception.ToString());
 		}
 	}
 			
@@ -326,9 +326,9 @@ public class PanelFileBrowser : MonoBehaviour
 		
 			UpdateToucheZone();
 		}
-		catch (System.Exception _exeption)
+		catch (System.Exception exception)
 		{
-			GUI_DebugConsole.Print("279  " + _exeption.ToString());
+			GUI_DebugConsole.Print("279  " + exception.ToString());
 			
 			busyUpdate = false;
 		}
@@ -357,19 +357,19 @@ public class PanelFileBrowser : MonoBehaviour
 				
 					if (Input.touchCount > 0)
 					{			
-						Touch toutch = Input.GetTouch(0);
+						Touch firstTouch = Input.GetTouch(0);
 						
-						Vector2 tmp = toutch.position;
-						tmp.y = Screen.height - tmp.y;					
+						Vector2 touchPosition = firstTouch.position;
+						touchPosition.y = Screen.height - touchPosition.y;					
 						
-						switch (toutch.phase)
+						switch (firstTouch.phase)
 						{							
 							case TouchPhase.Began:								
 							
-								if (dragRect.Contains(tmp))
+								if (dragRect.Contains(touchPosition))
 								{
 									resize = true;
-									startPoint = tmp;
+									startPoint = touchPosition;
 								}
 								break;
 								
@@ -377,13 +377,13 @@ public class PanelFileBrowser : MonoBehaviour
 							
 								if (resize)
 								{
-									_rectFileBrowserWindow.width += (tmp.x - startPoint.x);
+									_rectFileBrowserWindow.width += (touchPosition.x - startPoint.x);
 									_rectFileBrowserWindow.width = Mathf.Max(50, _rectFileBrowserWindow.width);
-									startPoint.x = tmp.x;
+									startPoint.x = touchPosition.x;
 									
-									_rectFileBrowserWindow.height += (tmp.y - startPoint.y);
+									_rectFileBrowserWindow.height += (touchPosition.y - startPoint.y);
 									_rectFileBrowserWindow.height = Mathf.Max(50, _rectFileBrowserWindow.height);
-									startPoint.y = tmp.y;
+									startPoint.y = touchPosition.y;
 									
 									rectArea.x=40;
 									rectArea.y=40;
@@ -404,9 +404,9 @@ public class PanelFileBrowser : MonoBehaviour
 					break;			
 			}
 		}
-		catch (System.Exception _exeption)
+		catch (System.Exception exception)
 		{			
-			GUI_DebugConsole.Print("387 " + _exeption.ToString());
+			GUI_DebugConsole.Print("387 " + exception.ToString());
 			busyUpdate = false;
 		}
 	}
@@ -440,9 +440,9 @@ public class PanelFileBrowser : MonoBehaviour
 		{
 			_rectFileBrowserWindow = GUI.Window (0, _rectFileBrowserWindow, isTouchMode ? (GUI.WindowFunction)WindowFunctionMultiTouch : WindowFunctionMouseCursorAndKeyBoard, "Import 3D-Object/Mesh (*.fbx)", guiSkin.window);			
 		}
-		catch (System.Exception _exeption)
+		catch (System.Exception exception)
 		{			
-			GUI_DebugConsole.Print("431 PanelFileBrowser.cs " + _exeption.ToString());
+			GUI_DebugConsole.Print("431 PanelFileBrowser.cs " + exception.ToString());
 		}			
 	}
 	
@@ -465,9 +465,9 @@ public class PanelFileBrowser : MonoBehaviour
 				
 			GUI.Box(rect, "");
 		}
-		catch (System.Exception _exeption)
+		catch (System.Exception exception)
 		{
-			GUI_DebugConsole.Print("456 PanelFileBrowser.cs " + _exeption.ToString());
+			GUI_DebugConsole.Print("456 PanelFileBrowser.cs " + exception.ToString());
 		}
 	}
 	
@@ -483,9 +483,9 @@ public class PanelFileBrowser : MonoBehaviour
 				
 			GUI.Box(rect, "");
 		}
-		catch (System.Exception _exeption)
+		catch (System.Exception exception)
 		{
-			GUI_DebugConsole.Print("469 PanelFileBrowser.cs " + _exeption.ToString());
+			GUI_DebugConsole.Print("469 PanelFileBrowser.cs " + exception.ToString());
 		}
 	}
 		
@@ -548,9 +548,9 @@ public class PanelFileBrowser : MonoBehaviour
 				GUILayout.BeginHorizontal();	
 				if (GUILayout.Button(guiContentFolderBack, string.Empty, GUILayout.Width(FileIconSize), GUILayout.Height(FileIconSize)))
 				{	
-					lastFolderPuth = GetPreviosPathDirectory(_pathtextFieldString);
+					lastFolderPath = GetPreviousPathDirectory(_pathtextFieldString);
 					
-					OpenDirectory(lastFolderPuth);
+					OpenDirectory(lastFolderPath);
 					exitLoop = true;
 				}
 				else
@@ -560,9 +560,9 @@ public class PanelFileBrowser : MonoBehaviour
 
 					if (lastRect.Contains(Event.current.mousePosition) && Event.current.type == EventType.MouseUp)
 					{		
-						lastFolderPuth = GetPreviosPathDirectory(_pathtextFieldString);
+						lastFolderPath = GetPreviousPathDirectory(_pathtextFieldString);
 						
-						OpenDirectory(lastFolderPuth);
+						OpenDirectory(lastFolderPath);
 						exitLoop = true;
 					}
 				}
@@ -634,9 +634,9 @@ public class PanelFileBrowser : MonoBehaviour
 			GUILayout.EndVertical();
 			GUILayout.EndArea();
 		}
-		catch (System.Exception _exeption)
+		catch (System.Exception exception)
 		{			
-			GUI_DebugConsole.Print("659 PanelFileBrowser.cs " +_exeption.ToString());
+			GUI_DebugConsole.Print("659 PanelFileBrowser.cs " +exception.ToString());
 		}				
 	}
 	
@@ -664,9 +664,9 @@ public class PanelFileBrowser : MonoBehaviour
 				GUILayout.BeginHorizontal();	
 				if (GUILayout.Button(guiContentFolderBack, string.Empty, GUILayout.Width(FileIconSize), GUILayout.Height(FileIconSize)) && !isDragText)
 				{	
-					lastFolderPuth = GetPreviosPathDirectory(_pathtextFieldString);
+					lastFolderPath = GetPreviousPathDirectory(_pathtextFieldString);
 					
-					OpenDirectory(lastFolderPuth);
+					OpenDirectory(lastFolderPath);
 					exitLoop = true;
 				}
 				else
@@ -686,11 +686,11 @@ public class PanelFileBrowser : MonoBehaviour
 							if (isSelectedRect)
 							{
 								selectedRect = lastRect;
-								lastFolderPuth = GetPreviosPathDirectory(_pathtextFieldString);
-								slectedData = lastFolderPuth;
+								lastFolderPath = GetPreviousPathDirectory(_pathtextFieldString);
+								selectedData = lastFolderPath;
 								isOpenDir = true;
 								isLoadFBX = false;
-								GUI_DebugConsole.Print("Back = " + slectedData);
+								GUI_DebugConsole.Print("Back = " + selectedData);
 							}
 						}
 					}
@@ -732,10 +732,10 @@ public class PanelFileBrowser : MonoBehaviour
 								if (isSelectedRect)
 								{
 									selectedRect = lastRect;
-									slectedData = f.fullPath;
+									selectedData = f.fullPath;
 									isOpenDir = true;
 									isLoadFBX = false;
-									GUI_DebugConsole.Print("Open folder = " + slectedData);								
+									GUI_DebugConsole.Print("Open folder = " + selectedData);								
 								}						
 							}						
 						
@@ -772,10 +772,10 @@ public class PanelFileBrowser : MonoBehaviour
 							if (isSelectedRect)
 							{
 								selectedRect = lastRect;
-								slectedData = f.fullPath;
+								selectedData = f.fullPath;
 								isOpenDir = false;
 								isLoadFBX = true;
-								GUI_DebugConsole.Print("LoadFBX, slectedData = " + slectedData + "lastFolderPuth = " + lastFolderPuth);							
+								GUI_DebugConsole.Print("LoadFBX, selectedData = " + selectedData + "lastFolderPath = " + lastFolderPath);							
 							}
 						}					
 					}
@@ -792,9 +792,9 @@ public class PanelFileBrowser : MonoBehaviour
 			GUILayout.EndVertical();
 			GUILayout.EndArea();			
 		}
-		catch (System.Exception _exeption)
+		catch (System.Exception exception)
 		{
-			GUI_DebugConsole.Print("810 " + _exeption.ToString());
+			GUI_DebugConsole.Print("810 " + exception.ToString());
 		}		
 	}	
 	
@@ -818,9 +818,9 @@ public class PanelFileBrowser : MonoBehaviour
 				}
 			}			
 		}
-		catch (System.Exception _exeption)
+		catch (System.Exception exception)
 		{
-			GUI_DebugConsole.Print("942 PanelFileBrowser.cs " + _exeption.ToString());
+			GUI_DebugConsole.Print("942 PanelFileBrowser.cs " + exception.ToString());
 		}
 		
 		return false;
@@ -898,70 +898,70 @@ public class PanelFileBrowser : MonoBehaviour
 				}		
 			}		
 		}
-		catch (System.Exception _exeption)
+		catch (System.Exception exception)
 		{			
-			GUI_DebugConsole.Print("_____884" + _exeption.ToString());
+			GUI_DebugConsole.Print("_____884" + exception.ToString());
 			busyUpdate = false;
 		}
 		busyUpdate = false;			
 	}
 	
-	public string GetPreviosPathDirectory(string path)
+	public string GetPreviousPathDirectory(string path)
 	{	
 		try
 		{
 			ResetLerpPosition();
 			
-			int indexSlesh = path.LastIndexOf("\\");
+			int indexSlash = path.LastIndexOf("\\");
 			
-			if (indexSlesh > -1)
+			if (indexSlash > -1)
 			{
 				do
 				{
-					if (LogicalDriverExists(path.Substring(0, indexSlesh + 1)))
+					if (LogicalDriverExists(path.Substring(0, indexSlash + 1)))
 					{
 						return "Disks:";
 					}
 				
-					path = path.Substring(0, indexSlesh);
+					path = path.Substring(0, indexSlash);
 											
 					if (Directory.Exists(path))
 					{
 						return path;
 					}	
 				
-					indexSlesh = path.LastIndexOf("\\");
-				} while (indexSlesh > -1);
+					indexSlash = path.LastIndexOf("\\");
+				} while (indexSlash > -1);
 			}
 					
-			indexSlesh = path.LastIndexOf("/");
+			indexSlash = path.LastIndexOf("/");
 					
-			if (indexSlesh > -1)
+			if (indexSlash > -1)
 			{
 				do
 				{
-					if (LogicalDriverExists(path.Substring(0, indexSlesh + 1)))
+					if (LogicalDriverExists(path.Substring(0, indexSlash + 1)))
 					{
 						return "Disks:";
 					}
 				
-					path = path.Substring(0, indexSlesh);
+					path = path.Substring(0, indexSlash);
 					
 					if (Directory.Exists(path))
 					{
 						return path;
 					}
 					
-					indexSlesh = path.LastIndexOf("/");
+					indexSlash = path.LastIndexOf("/");
 					
-				} while (indexSlesh > -1);
+				} while (indexSlash > -1);
 			}
 			
 			return "Disks:";
 		}
-		catch (System.Exception _exeption)
+		catch (System.Exception exception)
 		{			
-			GUI_DebugConsole.Print(_exeption.ToString());
+			GUI_DebugConsole.Print(exception.ToString());
 			return "926 Disks:";		
 		}
 	}
@@ -977,9 +977,9 @@ public class PanelFileBrowser : MonoBehaviour
 			t.Translate(Vector3.forward * 15, targetCameraTransform);
 					
 		}
-		catch (System.Exception _exeption)
+		catch (System.Exception exception)
 		{			
-			GUI_DebugConsole.Print("942 PanelFileBrowser.cs" + _exeption.ToString());
+			GUI_DebugConsole.Print("942 PanelFileBrowser.cs" + exception.ToString());
 		}
 			
 	}
@@ -995,9 +995,9 @@ public class PanelFileBrowser : MonoBehaviour
 			go.AddComponent<Rigidbody>();
 			go.AddComponent<DisableRigbody>();
 		}
-		catch (System.Exception _exeption)
+		catch (System.Exception exception)
 		{			
-			GUI_DebugConsole.Print("956 PanelFileBrowser.cs" + _exeption.ToString());
+			GUI_DebugConsole.Print("956 PanelFileBrowser.cs" + exception.ToString());
 		}
 		
 	}
@@ -1021,9 +1021,9 @@ public class PanelFileBrowser : MonoBehaviour
 			fbx.tag = "rootfbxobject";
 		}
 		
-		catch (System.Exception _exeption)
+		catch (System.Exception exception)
 		{			
-			GUI_DebugConsole.Print("968 PanelFileBrowser.cs " + _exeption.ToString());
+			GUI_DebugConsole.Print("968 PanelFileBrowser.cs " + exception.ToString());
 		}			
 		
 		return go;
@@ -1034,9 +1034,9 @@ public class PanelFileBrowser : MonoBehaviour
 		
 		try
 		{
-			string fileName = Path.GetExtension(path).ToLower();
+			string extension = Path.GetExtension(path).ToLower();
 		
-			switch (fileName)
+			switch (extension)
 			{
 				case ".fbx":	
 				
@@ -1049,9 +1049,9 @@ public class PanelFileBrowser : MonoBehaviour
 				break;				
 			}
 		}
-		catch (System.Exception _exeption)
+		catch (System.Exception exception)
 		{			
-			GUI_DebugConsole.Print("988 PanelFileBrowser.cs " + _exeption.ToString());
+			GUI_DebugConsole.Print("988 PanelFileBrowser.cs " + exception.ToString());
 		}
 	}
 }

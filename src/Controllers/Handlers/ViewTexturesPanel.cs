@@ -252,7 +252,6 @@ public class ViewTexturesPanel : MonoBehaviour
 		scale.x = scaleValue;
 		scale.y = scaleValue;
 		material.mainTextureScale = scale;
-		material.mainTextureScale = scale;
 	}
 
 	void Start()
@@ -315,7 +314,7 @@ public class ViewTexturesPanel : MonoBehaviour
 		
 		GUILayout.BeginArea(positionPanel);
 		GUILayout.BeginArea(textureArea);
-			DrawTexstures(0, valueSlider - topValueSlider, texture2DArray, cels, pxIndentX, pxIndentY);
+			DrawTextures(0, valueSlider - topValueSlider, texture2DArray, cels, pxIndentX, pxIndentY);
 		GUILayout.EndArea();
 		
 		valueSlider = GUI.VerticalSlider(verticalSlider, valueSlider, topValueSlider, bottomValueSlider, styleSlider, styleThumb);
@@ -465,15 +464,15 @@ public class ViewTexturesPanel : MonoBehaviour
 		}
 	}
 
-	void DrawTexstures(float x, float y, Texture2D[] textures, int countItemHorizontal, float indentX, float indentY)
+	void DrawTextures(float x, float y, Texture2D[] textures, int countItemHorizontal, float indentX, float indentY)
 	{
-		int lenghtTextures = textures.Length;
-		float countItemVertical = Mathf.Round((lenghtTextures + countItemHorizontal - 1) / countItemHorizontal);
+		int texturesLength = textures.Length;
+		float countItemVertical = Mathf.Round((texturesLength + countItemHorizontal - 1) / countItemHorizontal);
 
 		int count = 0;
 		for (int i = 0; i < countItemVertical; i++)
 		{
-			for (int j = 0; j < countItemHorizontal && count < lenghtTextures; j++)
+			for (int j = 0; j < countItemHorizontal && count < texturesLength; j++)
 			{
 				if (selectedID == count)
 				{
@@ -500,25 +499,25 @@ public class ViewTexturesPanel : MonoBehaviour
 		}
 	}
 
-	private float GetLenghtY(int countItem)
+	private float GetLengthY(int countItem)
 	{
 		return ((countItem - 1) * pxIndentY + countItem * cellSize);
 	}
 
-	protected Texture2D[] CreateTextureArray(int width, int heigh, Color32[] argColors)
+	protected Texture2D[] CreateTextureArray(int width, int height, Color32[] argColors)
 	{	
 		int length = argColors.Length;
 		Texture2D[] texturesArray = new Texture2D[length];
 		
 		for (int i = 0; i < length; i++)
 		{
-			texturesArray[i] = CreateTexture(width, heigh, argColors[i]);
+			texturesArray[i] = CreateTexture(width, height, argColors[i]);
 		}
 
 		return texturesArray;
 	}
 
-	private Texture2D CreateTexture(int width, int heigh, Color32 color32)
+	private Texture2D CreateTexture(int width, int height, Color32 color32)
 	{	
 		Texture2D texture = new Texture2D(1, 1, TextureFormat.RGBA32, false, false);
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.IO;
 
 /// <summary>
-/// Панель выбора файла Фбикс для загрузки
+/// Панель выбора файла FBX для загрузки
 /// </summary>
 [ExecuteInEditMode]
 public class PanelLoadObject: MonoBehaviour
@@ -86,7 +86,7 @@ public class PanelLoadObject: MonoBehaviour
 		return IconSize * countElements + (countElements + 1) * 4;
 	}
 	
-	string GetPreviosPathDirectory(string path)
+	string GetPreviousPathDirectory(string path)
 	{
 		int lastIndexFolder = path.LastIndexOf("\\");
 		if(lastIndexFolder > -1)
@@ -112,7 +112,7 @@ public class PanelLoadObject: MonoBehaviour
             // определение типа файла
 			switch (Path.GetExtension(_pathtextFieldString).ToLower())
 			{
-				case ".fbx": // Фбкх объект
+				case ".fbx": // FBX объект
 					System.Console.WriteLine("fbx object");
 					_loaderGO = new GameObject(Path.GetFileNameWithoutExtension(_pathtextFieldString));
 					_loaderGO.AddComponent("FBX");
