@@ -38,7 +38,7 @@ public class GUI_ChangeMaterial : MonoBehaviour
 		}		
 	}
 	
-	static public void SetDefaultOrNewMatirial(bool state)
+	static public void SetDefaultOrNewMaterial(bool state)
 	{
 		Object[] changeMaterials = FindObjectsOfType(typeof(GUI_ChangeMaterial));
 		

@@ -165,7 +165,7 @@ public class GUI_MainMenu2 : MonoBehaviour
 
 		public float rightThumbHorizantalIndent;
 
-		public GUI_MainMenu2.Icons icons;
+		public Icons icons;
 	}
 
 	public EnumMainMenu Version;
@@ -581,7 +581,7 @@ public class GUI_MainMenu2 : MonoBehaviour
 
 	private bool[] personSelection = new bool[20];
 
-	private float jjj = 20f;
+	private float flagsPanelExtraWidth = 20f;
 
 	private bool centerPanel_MainPanelShow = true;
 
@@ -618,7 +618,7 @@ public class GUI_MainMenu2 : MonoBehaviour
 
 	private bool isAboveSizeCenter;
 
-	private float summLenght;
+	private float sumLength;
 
 	private float widthOneGroupElement;
 
@@ -639,17 +639,16 @@ public class GUI_MainMenu2 : MonoBehaviour
 	private void UpdateToucheZone()
 	{
 		touchRect = _mainPanelRect;
-		Controllers.UpdateSpecialRectangles(touchLayer, base.enabled, touchRect);
+		Controllers.UpdateSpecialRectangles(touchLayer, enabled, touchRect);
 	}
 
 	public void OnTouchElement(Touch[] touches)
 	{
-		Touch[] array = touches;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < touches.Length; i++)
 		{
-			Touch touch = array[i];
+			Touch touch = touches[i];
 			Vector2 position = touch.position;
-			position.y = (float)Screen.height - position.y;
+			position.y = Screen.height - position.y;
 			if (rectJump.Contains(position))
 			{
 				if (touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary)
@@ -691,26 +690,26 @@ public class GUI_MainMenu2 : MonoBehaviour
 				Backlight_rectBtnSpeed(state: false);
 				lastTouchBtnSpeed = false;
 			}
-			bool flag = touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled;
-			if (touch.phase == TouchPhase.Began && !flag)
+			bool end = touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled;
+			if (touch.phase == TouchPhase.Began && !end)
 			{
 				isTouchToolTip = true;
 				timeTocuhToolTip = Time.time;
 			}
 			else if (isTouchToolTip)
 			{
-				if (flag || touch.phase == TouchPhase.Began)
+				if (end || touch.phase == TouchPhase.Began)
 				{
 					isTouchToolTip = false;
 					GUI_Tooltip.WaitForClose();
 				}
-				if (Time.time - timeTocuhToolTip > (float)timeShowToolTipBeforePause)
+				if (Time.time - timeTocuhToolTip > timeShowToolTipBeforePause)
 				{
 					isTouchToolTip = false;
 					ShowToolTipsFromInvertPosition(position);
 				}
 			}
-			else if (flag)
+			else if (end)
 			{
 				isTouchToolTip = false;
 				GUI_Tooltip.WaitForClose();
@@ -747,14 +746,14 @@ public class GUI_MainMenu2 : MonoBehaviour
 
 	public void OnGetMainMenu()
 	{
-		bool flag = bindDelegateCenterPanel.GetCountFunctions() > 0 || bindDelegateOtherPanel.GetCountFunctions() > 0;
-		if (singleLeftButton && !flag)
+		bool extraButtonExist = bindDelegateCenterPanel.GetCountFunctions() > 0 || bindDelegateOtherPanel.GetCountFunctions() > 0;
+		if (singleLeftButton && !extraButtonExist)
 		{
 			Controllers.stateMainMenu = false;
 			return;
 		}
-		flag = centerPanel_MainPanelShow || flag;
-		Controllers.stateMainMenu = flag;
+		extraButtonExist = centerPanel_MainPanelShow || extraButtonExist;
+		Controllers.stateMainMenu = extraButtonExist;
 	}
 
 	public void OnSetMainMenu(bool state)
@@ -797,33 +796,33 @@ public class GUI_MainMenu2 : MonoBehaviour
 		_icoMouseLock = (stateMouseLock ? icoMouseLock : icoMouseUnlock);
 		_buttonInfoIcon = icoInfoOn;
 		_buttonTexture = (changeTexture ? icoTextureoOff : icoTextureOn);
-		int num = Screen.height - imagePanel.height;
-		_rectSingleLeftButton = new Rect(0f, num, widthLeftAndRightButtons, heigthLeftAndRightButtons);
+		int y = Screen.height - imagePanel.height;
+		_rectSingleLeftButton = new Rect(0f, y, widthLeftAndRightButtons, heigthLeftAndRightButtons);
 		if (singleLeftButton && !_showAnimation)
 		{
-			num = Screen.height;
+			y = Screen.height;
 		}
-		rectJump = new Rect(_rectSingleLeftButton.x + _rectSingleLeftButton.width + _widthSeparator, num, widthLeftAndRightButtons, heigthLeftAndRightButtons);
-		rectBtnSpeed = new Rect(rectJump.x + rectJump.width + _widthSeparator, num, widthLeftAndRightButtons, heigthLeftAndRightButtons);
-		_rectRightButton = new Rect(Screen.width - widthLeftAndRightButtons, num, widthLeftAndRightButtons, heigthLeftAndRightButtons);
-		rectAccelerometer = new Rect(_rectRightButton.x - _rectRightButton.width - _widthSeparator, num, widthLeftAndRightButtons, heigthLeftAndRightButtons);
-		rectBtnLock = new Rect(rectAccelerometer.x - rectAccelerometer.width - _widthSeparator, num, widthLeftAndRightButtons, heigthLeftAndRightButtons);
+		rectJump = new Rect(_rectSingleLeftButton.x + _rectSingleLeftButton.width + _widthSeparator, y, widthLeftAndRightButtons, heigthLeftAndRightButtons);
+		rectBtnSpeed = new Rect(rectJump.x + rectJump.width + _widthSeparator, y, widthLeftAndRightButtons, heigthLeftAndRightButtons);
+		_rectRightButton = new Rect(Screen.width - widthLeftAndRightButtons, y, widthLeftAndRightButtons, heigthLeftAndRightButtons);
+		rectAccelerometer = new Rect(_rectRightButton.x - _rectRightButton.width - _widthSeparator, y, widthLeftAndRightButtons, heigthLeftAndRightButtons);
+		rectBtnLock = new Rect(rectAccelerometer.x - rectAccelerometer.width - _widthSeparator, y, widthLeftAndRightButtons, heigthLeftAndRightButtons);
 		_widthCenter = rectBtnLock.x - _widthSeparator - (rectBtnSpeed.x + rectBtnSpeed.width + _widthSeparator);
-		_centerMenuRectangle = new Rect(rectBtnSpeed.x + rectBtnSpeed.width + _widthSeparator, num, _widthCenter, heigthLeftAndRightButtons);
-		_mainPanelRect = new Rect(0f, num, imagePanel.width, imagePanel.height);
-		rsep1 = new Rect(_rectSingleLeftButton.x + _rectSingleLeftButton.width, num, _widthSeparator, _heigthSeparator);
-		rsep2 = new Rect(rectJump.x + rectJump.width, num, _widthSeparator, _heigthSeparator);
-		rsep3 = new Rect(rectBtnSpeed.x + rectBtnSpeed.width, num, _widthSeparator, _heigthSeparator);
-		rsep4 = new Rect(rectBtnLock.x - _widthSeparator, num, _widthSeparator, _heigthSeparator);
-		rsep5 = new Rect(rectBtnLock.x + rectBtnLock.width, num, _widthSeparator, _heigthSeparator);
-		rsep6 = new Rect(rectAccelerometer.x + rectAccelerometer.width, num, _widthSeparator, _heigthSeparator);
-		if (num == Screen.height)
+		_centerMenuRectangle = new Rect(rectBtnSpeed.x + rectBtnSpeed.width + _widthSeparator, y, _widthCenter, heigthLeftAndRightButtons);
+		_mainPanelRect = new Rect(0f, y, imagePanel.width, imagePanel.height);
+		rsep1 = new Rect(_rectSingleLeftButton.x + _rectSingleLeftButton.width, y, _widthSeparator, _heigthSeparator);
+		rsep2 = new Rect(rectJump.x + rectJump.width, y, _widthSeparator, _heigthSeparator);
+		rsep3 = new Rect(rectBtnSpeed.x + rectBtnSpeed.width, y, _widthSeparator, _heigthSeparator);
+		rsep4 = new Rect(rectBtnLock.x - _widthSeparator, y, _widthSeparator, _heigthSeparator);
+		rsep5 = new Rect(rectBtnLock.x + rectBtnLock.width, y, _widthSeparator, _heigthSeparator);
+		rsep6 = new Rect(rectAccelerometer.x + rectAccelerometer.width, y, _widthSeparator, _heigthSeparator);
+		if (y == Screen.height)
 		{
-			UpdateCenterZones(num, ToolTipLayer.none);
+			UpdateCenterZones(y, ToolTipLayer.none);
 		}
 		else
 		{
-			UpdateCenterZones(num, toolTipLayer);
+			UpdateCenterZones(y, toolTipLayer);
 		}
 		if (isTouchMode)
 		{
@@ -834,53 +833,53 @@ public class GUI_MainMenu2 : MonoBehaviour
 	private void UpdateCenterZones(float totalY, ToolTipLayer argToolTipLayer)
 	{
 		toolTipLayer = argToolTipLayer;
-		float num = 0f;
+		float value = 0f;
 		switch (toolTipLayer)
 		{
 		case ToolTipLayer.Seasons:
-			num = (_widthCenter - _widthSeparator) / 2f;
+			value = (_widthCenter - _widthSeparator) / 2f;
 			rectBtnSummer = new Rect(_centerMenuRectangle);
 			rectBtnSummer.y = totalY;
-			rectBtnSummer.width = num;
+			rectBtnSummer.width = value;
 			rectBtnWinter = new Rect(_centerMenuRectangle);
-			rectBtnWinter.x += _widthSeparator + num;
+			rectBtnWinter.x += _widthSeparator + value;
 			rectBtnWinter.y = totalY;
-			rectBtnWinter.width = num;
+			rectBtnWinter.width = value;
 			break;
 		case ToolTipLayer.Winter:
-			num = (_widthCenter - 2f * _widthSeparator) / 3f;
+			value = (_widthCenter - 2f * _widthSeparator) / 3f;
 			rectBtnSunny = new Rect(_centerMenuRectangle);
 			rectBtnSunny.y = totalY;
-			rectBtnSunny.width = num;
+			rectBtnSunny.width = value;
 			rectBtnCloudy = new Rect(_centerMenuRectangle);
-			rectBtnCloudy.x += _widthSeparator + num;
+			rectBtnCloudy.x += _widthSeparator + value;
 			rectBtnCloudy.y = totalY;
-			rectBtnCloudy.width = num;
+			rectBtnCloudy.width = value;
 			rectBtnSnow = new Rect(_centerMenuRectangle);
-			rectBtnSnow.x += 2f * _widthSeparator + 2f * num;
+			rectBtnSnow.x += 2f * _widthSeparator + 2f * value;
 			rectBtnSnow.y = totalY;
-			rectBtnSnow.width = num;
+			rectBtnSnow.width = value;
 			break;
 		case ToolTipLayer.Summer:
-			num = (_widthCenter - 2f * _widthSeparator) / 3f;
+			value = (_widthCenter - 2f * _widthSeparator) / 3f;
 			rectBtnSunny = new Rect(_centerMenuRectangle);
 			rectBtnSunny.y = totalY;
-			rectBtnSunny.width = num;
+			rectBtnSunny.width = value;
 			rectBtnCloudy = new Rect(_centerMenuRectangle);
-			rectBtnCloudy.x += _widthSeparator + num;
+			rectBtnCloudy.x += _widthSeparator + value;
 			rectBtnCloudy.y = totalY;
-			rectBtnCloudy.width = num;
+			rectBtnCloudy.width = value;
 			rectBtnRain = new Rect(_centerMenuRectangle);
-			rectBtnRain.x += 2f * _widthSeparator + 2f * num;
+			rectBtnRain.x += 2f * _widthSeparator + 2f * value;
 			rectBtnRain.y = totalY;
-			rectBtnRain.width = num;
+			rectBtnRain.width = value;
 			break;
 		case ToolTipLayer.View:
 			rectBtnViewLeft = new Rect(_centerMenuRectangle);
 			rectBtnViewLeft.y = totalY;
 			rectBtnViewLeft.width = icoViewLeft.width;
 			rectBtnViewRight = new Rect(_centerMenuRectangle);
-			rectBtnViewRight.x = rectBtnViewLeft.x + (float)icoViewLeft.width + (_widthCenter - ((float)icoViewLeft.width + (float)icoViewRight.width));
+			rectBtnViewRight.x = rectBtnViewLeft.x + icoViewLeft.width + (_widthCenter - (icoViewLeft.width + icoViewRight.width));
 			rectBtnViewRight.y = totalY;
 			rectBtnViewRight.width = icoViewRight.width;
 			break;
@@ -889,41 +888,41 @@ public class GUI_MainMenu2 : MonoBehaviour
 			rectBtnTimeOfDayLeft.y = totalY;
 			rectBtnTimeOfDayLeft.width = icoTimeOfDayLeft.width;
 			rectBtnTimeOfDayRight = new Rect(_centerMenuRectangle);
-			rectBtnTimeOfDayRight.x = rectBtnTimeOfDayLeft.x + (float)icoTimeOfDayLeft.width + (_widthCenter - ((float)icoTimeOfDayLeft.width + (float)icoTimeOfDayRight.width));
+			rectBtnTimeOfDayRight.x = rectBtnTimeOfDayLeft.x + icoTimeOfDayLeft.width + (_widthCenter - (icoTimeOfDayLeft.width + icoTimeOfDayRight.width));
 			rectBtnTimeOfDayRight.y = totalY;
 			rectBtnTimeOfDayRight.width = icoTimeOfDayRight.width;
 			break;
 		case ToolTipLayer.ToolTipLayer1:
-			num = (_widthCenter - 2f * _widthSeparator) / 3f;
+			value = (_widthCenter - 2f * _widthSeparator) / 3f;
 			rectBtnAnimateCamera = new Rect(_centerMenuRectangle);
 			rectBtnAnimateCamera.y = totalY;
-			rectBtnAnimateCamera.width = num;
+			rectBtnAnimateCamera.width = value;
 			rectBtnSettings = new Rect(_centerMenuRectangle);
-			rectBtnSettings.x += _widthSeparator + num;
+			rectBtnSettings.x += _widthSeparator + value;
 			rectBtnSettings.y = totalY;
-			rectBtnSettings.width = num;
+			rectBtnSettings.width = value;
 			rectBtnLunguages = new Rect(_centerMenuRectangle);
-			rectBtnLunguages.x += 2f * _widthSeparator + 2f * num;
+			rectBtnLunguages.x += 2f * _widthSeparator + 2f * value;
 			rectBtnLunguages.y = totalY;
-			rectBtnLunguages.width = num;
+			rectBtnLunguages.width = value;
 			break;
 		case ToolTipLayer.ToolTipLayer2:
-			num = (_widthCenter - 3f * _widthSeparator) / 4f;
+			value = (_widthCenter - 3f * _widthSeparator) / 4f;
 			rectBtnView = new Rect(_centerMenuRectangle);
 			rectBtnView.y = totalY;
-			rectBtnView.width = num;
+			rectBtnView.width = value;
 			rectBtnSeasons = new Rect(_centerMenuRectangle);
-			rectBtnSeasons.x += _widthSeparator + num;
+			rectBtnSeasons.x += _widthSeparator + value;
 			rectBtnSeasons.y = totalY;
-			rectBtnSeasons.width = num;
+			rectBtnSeasons.width = value;
 			rectBtnTimeOfDay = new Rect(_centerMenuRectangle);
-			rectBtnTimeOfDay.x += 2f * _widthSeparator + 2f * num;
+			rectBtnTimeOfDay.x += 2f * _widthSeparator + 2f * value;
 			rectBtnTimeOfDay.y = totalY;
-			rectBtnTimeOfDay.width = num;
+			rectBtnTimeOfDay.width = value;
 			rectBtnTexture = new Rect(_centerMenuRectangle);
-			rectBtnTexture.x += 3f * _widthSeparator + 3f * num;
+			rectBtnTexture.x += 3f * _widthSeparator + 3f * value;
 			rectBtnTexture.y = totalY;
-			rectBtnTexture.width = num;
+			rectBtnTexture.width = value;
 			break;
 		}
 	}
@@ -1150,7 +1149,7 @@ public class GUI_MainMenu2 : MonoBehaviour
 		languageSelection[0] = false;
 		SunnySummerEnabled(0);
 		bufLanguageFlags = new Texture2D[LangugesStrings.langugesStrings.languages.Length];
-		rectHorSlider = default(Rect);
+		rectHorSlider = new Rect();
 		OnSetDefaultPosition();
 	}
 
@@ -1207,14 +1206,14 @@ public class GUI_MainMenu2 : MonoBehaviour
 			rectHorSlider.width = _centerMenuRectangle.width;
 			rectHorSlider.height = _centerMenuRectangle.height;
 			rectHorSlider.x += icoViewLeft.width;
-			rectHorSlider.width = _widthCenter - ((float)icoViewLeft.width + (float)icoViewRight.width);
-			int num = (int)Mathf.Abs((rectHorSlider.width - (float)leftPieceOfTexture.width - (float)rightPieceOfTexture.width) / (float)centerPieceOfTexture.width);
-			float num2 = (rectHorSlider.width - (float)leftPieceOfTexture.width - (float)rightPieceOfTexture.width) % (float)centerPieceOfTexture.width;
-			rectHorSlider.x += num2 / 2f;
-			rectHorSlider.width -= num2;
-			countPlaceOfTexture = num;
-			scaleTimeOfDay = 12f / (float)countPlaceOfTexture / 2f;
-			scaleView = 90f / (float)countPlaceOfTexture / 2f;
+			rectHorSlider.width = _widthCenter - (icoViewLeft.width + icoViewRight.width);
+			int countCenterPieces = (int)Mathf.Abs((rectHorSlider.width - leftPieceOfTexture.width - rightPieceOfTexture.width) / centerPieceOfTexture.width);
+			float toDelete = (rectHorSlider.width - leftPieceOfTexture.width - rightPieceOfTexture.width) % centerPieceOfTexture.width;
+			rectHorSlider.x += toDelete / 2f;
+			rectHorSlider.width -= toDelete;
+			countPlaceOfTexture = countCenterPieces;
+			scaleTimeOfDay = 12f / countPlaceOfTexture / 2f;
+			scaleView = 90f / countPlaceOfTexture / 2f;
 			guiSkin.horizontalSlider.padding.left = (int)(rectHorSlider.x - leftThumbHorizantalIndent);
 			guiSkin.horizontalSlider.padding.right = (int)(rectHorSlider.x - rightThumbHorizantalIndent);
 			if (guiSkin.horizontalSlider.padding.left > 0)
@@ -1416,7 +1415,7 @@ public class GUI_MainMenu2 : MonoBehaviour
 		case ControllersScreenMode.MouseCursorAndKeyBoard:
 		{
 			Vector3 mousePosition = Input.mousePosition;
-			mousePosition.y = (float)Screen.height - mousePosition.y;
+			mousePosition.y = Screen.height - mousePosition.y;
 			bool mouseButtonDown = Input.GetMouseButtonDown(0);
 			bool mouseButtonUp = Input.GetMouseButtonUp(0);
 			if (mouseButtonDown && rectJump.Contains(mousePosition))
@@ -1441,7 +1440,7 @@ public class GUI_MainMenu2 : MonoBehaviour
 					isTouchToolTip = false;
 					GUI_Tooltip.WaitForClose();
 				}
-				if (Time.time - timeTocuhToolTip > (float)timeShowToolTipBeforePause)
+				if (Time.time - timeTocuhToolTip > timeShowToolTipBeforePause)
 				{
 					isTouchToolTip = false;
 					ShowToolTipsFromInvertPosition(mousePosition);
@@ -1466,36 +1465,36 @@ public class GUI_MainMenu2 : MonoBehaviour
 		if (_showAnimation)
 		{
 			_hideAnimation = false;
-			float num = Time.deltaTime / speedAnimationMenu;
-			_centerMenuRectangle.y -= num;
-			_mainPanelRect.y -= num;
-			rectJump.y -= num;
-			rectAccelerometer.y -= num;
-			rectBtnSpeed.y -= num;
-			rectBtnLock.y -= num;
-			_rectRightButton.y -= num;
-			rsep1.y -= num;
-			rsep2.y -= num;
-			rsep3.y -= num;
-			rsep4.y -= num;
-			rsep5.y -= num;
-			rsep6.y -= num;
-			if (_mainPanelRect.y <= (float)Screen.height - heigthLeftAndRightButtons)
+			float elapsed = Time.deltaTime / speedAnimationMenu;
+			_centerMenuRectangle.y -= elapsed;
+			_mainPanelRect.y -= elapsed;
+			rectJump.y -= elapsed;
+			rectAccelerometer.y -= elapsed;
+			rectBtnSpeed.y -= elapsed;
+			rectBtnLock.y -= elapsed;
+			_rectRightButton.y -= elapsed;
+			rsep1.y -= elapsed;
+			rsep2.y -= elapsed;
+			rsep3.y -= elapsed;
+			rsep4.y -= elapsed;
+			rsep5.y -= elapsed;
+			rsep6.y -= elapsed;
+			if (_mainPanelRect.y <= Screen.height - heigthLeftAndRightButtons)
 			{
-				float num2 = (float)Screen.height - heigthLeftAndRightButtons;
-				_mainPanelRect.y = num2;
-				_centerMenuRectangle.y = num2;
-				rectJump.y = num2;
-				rectAccelerometer.y = num2;
-				rectBtnSpeed.y = num2;
-				rectBtnLock.y = num2;
-				_rectRightButton.y = num2;
-				rsep1.y = num2;
-				rsep2.y = num2;
-				rsep3.y = num2;
-				rsep4.y = num2;
-				rsep5.y = num2;
-				rsep6.y = num2;
+				float newY = Screen.height - heigthLeftAndRightButtons;
+				_mainPanelRect.y = newY;
+				_centerMenuRectangle.y = newY;
+				rectJump.y = newY;
+				rectAccelerometer.y = newY;
+				rectBtnSpeed.y = newY;
+				rectBtnLock.y = newY;
+				_rectRightButton.y = newY;
+				rsep1.y = newY;
+				rsep2.y = newY;
+				rsep3.y = newY;
+				rsep4.y = newY;
+				rsep5.y = newY;
+				rsep6.y = newY;
 				if (isTouchMode)
 				{
 					UpdateToucheZone();
@@ -1506,21 +1505,21 @@ public class GUI_MainMenu2 : MonoBehaviour
 		else if (_hideAnimation)
 		{
 			_showAnimation = false;
-			float num3 = Time.deltaTime / speedAnimationMenu;
-			_centerMenuRectangle.y += num3;
-			_mainPanelRect.y += num3;
-			rectJump.y += num3;
-			rectAccelerometer.y += num3;
-			rectBtnSpeed.y += num3;
-			rectBtnLock.y += num3;
-			_rectRightButton.y += num3;
-			rsep1.y += num3;
-			rsep2.y += num3;
-			rsep3.y += num3;
-			rsep4.y += num3;
-			rsep5.y += num3;
-			rsep6.y += num3;
-			if (_mainPanelRect.y >= (float)Screen.height)
+			float elapsed = Time.deltaTime / speedAnimationMenu;
+			_centerMenuRectangle.y += elapsed;
+			_mainPanelRect.y += elapsed;
+			rectJump.y += elapsed;
+			rectAccelerometer.y += elapsed;
+			rectBtnSpeed.y += elapsed;
+			rectBtnLock.y += elapsed;
+			_rectRightButton.y += elapsed;
+			rsep1.y += elapsed;
+			rsep2.y += elapsed;
+			rsep3.y += elapsed;
+			rsep4.y += elapsed;
+			rsep5.y += elapsed;
+			rsep6.y += elapsed;
+			if (_mainPanelRect.y >= Screen.height)
 			{
 				_mainPanelRect.y = Screen.height;
 				_centerMenuRectangle.y = Screen.height;
@@ -1575,7 +1574,7 @@ public class GUI_MainMenu2 : MonoBehaviour
 				{
 					Touch touch = Input.GetTouch(i);
 					Vector2 position = touch.position;
-					position.y = (float)Screen.height - position.y;
+					position.y = Screen.height - position.y;
 					if (touch.phase == TouchPhase.Began && _rectSingleLeftButton.Contains(position))
 					{
 						if (!beginTouchInputWandes)
@@ -1613,10 +1612,10 @@ public class GUI_MainMenu2 : MonoBehaviour
 								{
 									endInercialLangPosition = 50f;
 								}
-								float num = 0f - (floatFlagsPanel.width - _widthCenter + 50f);
-								if (endInercialLangPosition < num)
+								float toEndPosition = -(floatFlagsPanel.width - _widthCenter + 50f);
+								if (endInercialLangPosition < toEndPosition)
 								{
-									endInercialLangPosition = num;
+									endInercialLangPosition = toEndPosition;
 								}
 								isInercionalPanelLanguageStart = Mathf.Abs(inercionalPanelLanguageStart) > 0f;
 							}
@@ -1683,10 +1682,10 @@ public class GUI_MainMenu2 : MonoBehaviour
 			isInercionalPanelLanguageStart = true;
 			return;
 		}
-		float num = 0f - (floatFlagsPanel.width - _widthCenter);
-		if (floatFlagsPanel.x < num)
+		float toEndPosition = -(floatFlagsPanel.width - _widthCenter);
+		if (floatFlagsPanel.x < toEndPosition)
 		{
-			endInercialLangPosition = num;
+			endInercialLangPosition = toEndPosition;
 			inercionalPanelLanguageStart = 1f;
 			isInercionalPanelLanguageStart = true;
 		}
@@ -1737,23 +1736,23 @@ public class GUI_MainMenu2 : MonoBehaviour
 			SetExitTexture();
 			singleLeftButton = false;
 			centerPanel_MainPanelShow = true;
-			UpdateCenterZones((float)Screen.height - imagePanel.height, ToolTipLayer.ToolTipLayer1);
+			UpdateCenterZones(Screen.height - imagePanel.height, ToolTipLayer.ToolTipLayer1);
 		}
 		else if (bindDelegateCenterPanel.IsLastFunctionExist(VersionMenu2_ShowSettingsPanel))
 		{
-			UpdateCenterZones((float)Screen.height - imagePanel.height, ToolTipLayer.ToolTipLayer2);
+			UpdateCenterZones(Screen.height - imagePanel.height, ToolTipLayer.ToolTipLayer2);
 		}
 		else if (bindDelegateCenterPanel.IsLastFunctionExist(ShowWeatherSammerPanel))
 		{
-			UpdateCenterZones((float)Screen.height - imagePanel.height, ToolTipLayer.Summer);
+			UpdateCenterZones(Screen.height - imagePanel.height, ToolTipLayer.Summer);
 		}
 		else if (bindDelegateCenterPanel.IsLastFunctionExist(ShowWeatherWinterPanel))
 		{
-			UpdateCenterZones((float)Screen.height - imagePanel.height, ToolTipLayer.Winter);
+			UpdateCenterZones(Screen.height - imagePanel.height, ToolTipLayer.Winter);
 		}
 		else if (bindDelegateCenterPanel.IsLastFunctionExist(VersionMenu2_ShowSeasonsPanel))
 		{
-			UpdateCenterZones((float)Screen.height - imagePanel.height, ToolTipLayer.Seasons);
+			UpdateCenterZones(Screen.height - imagePanel.height, ToolTipLayer.Seasons);
 		}
 	}
 
@@ -1777,10 +1776,10 @@ public class GUI_MainMenu2 : MonoBehaviour
 		if (show)
 		{
 			SetGUISecondLevel();
-			int num = Screen.height;
-			_centerMenuRectangle.y = num;
-			_mainPanelRect.y = num;
-			UpdateCenterZones((float)Screen.height - imagePanel.height, ToolTipLayer.ToolTipLayer1);
+			int y = Screen.height;
+			_centerMenuRectangle.y = y;
+			_mainPanelRect.y = y;
+			UpdateCenterZones(Screen.height - imagePanel.height, ToolTipLayer.ToolTipLayer1);
 			_showAnimation = true;
 			return;
 		}
@@ -1852,7 +1851,7 @@ public class GUI_MainMenu2 : MonoBehaviour
 		if (!GUI_Tooltip.IsShow())
 		{
 			AddNewGUIFunctionInCenterPanel(VersionMenu2_ShowSettingsPanel);
-			UpdateCenterZones((float)Screen.height - imagePanel.height, ToolTipLayer.ToolTipLayer2);
+			UpdateCenterZones(Screen.height - imagePanel.height, ToolTipLayer.ToolTipLayer2);
 		}
 	}
 
@@ -1868,7 +1867,7 @@ public class GUI_MainMenu2 : MonoBehaviour
 			mc = Camera.current;
 			AddNewGUIFunctionInCenterPanel(ShowViewPanel);
 			isDrawBackGroundHorizSlider = true;
-			UpdateCenterZones((float)Screen.height - imagePanel.height, ToolTipLayer.View);
+			UpdateCenterZones(Screen.height - imagePanel.height, ToolTipLayer.View);
 		}
 	}
 
@@ -1877,7 +1876,7 @@ public class GUI_MainMenu2 : MonoBehaviour
 		if (!GUI_Tooltip.IsShow())
 		{
 			SetGUIThirdLevel(VersionMenu2_ShowSeasonsPanel);
-			UpdateCenterZones((float)Screen.height - imagePanel.height, ToolTipLayer.Seasons);
+			UpdateCenterZones(Screen.height - imagePanel.height, ToolTipLayer.Seasons);
 		}
 	}
 
@@ -1888,7 +1887,7 @@ public class GUI_MainMenu2 : MonoBehaviour
 			sun = sun.GetComponent<Sun>();
 			isDrawBackGroundHorizSlider = true;
 			SetGUIThirdLevel(ShowTimeOfDayPanel);
-			UpdateCenterZones((float)Screen.height - imagePanel.height, ToolTipLayer.TimeOfDay);
+			UpdateCenterZones(Screen.height - imagePanel.height, ToolTipLayer.TimeOfDay);
 		}
 	}
 
@@ -1903,7 +1902,7 @@ public class GUI_MainMenu2 : MonoBehaviour
 		{
 			changeTexture = !changeTexture;
 			_buttonTexture = (changeTexture ? icoTextureoOff : icoTextureOn);
-			GUI_ChangeMaterial.SetDefaultOrNewMatirial(changeTexture);
+			GUI_ChangeMaterial.SetDefaultOrNewMaterial(changeTexture);
 			if (changeTexture)
 			{
 				qualityPavilion.DisableShadowsWithTexture();
@@ -1920,7 +1919,7 @@ public class GUI_MainMenu2 : MonoBehaviour
 		if (!GUI_Tooltip.IsShow())
 		{
 			SetGUIThirdLevel(ShowQualityPanel);
-			UpdateCenterZones((float)Screen.height - imagePanel.height, ToolTipLayer.View);
+			UpdateCenterZones(Screen.height - imagePanel.height, ToolTipLayer.View);
 		}
 	}
 
@@ -1953,12 +1952,12 @@ public class GUI_MainMenu2 : MonoBehaviour
 	private void ShowPersonizeAndLanguagesPanel()
 	{
 		countFlag = bufLanguageFlags.Length;
-		float num = (float)bufLanguageFlags[0].width + _widthSeparator;
-		float num2 = (float)(countFlag * bufLanguageFlags[0].width) + (float)(countFlag - 1) * _widthSeparator;
-		if (num2 > _widthCenter)
+		float onceWidth = bufLanguageFlags[0].width + _widthSeparator;
+		float needPanelWidth = countFlag * bufLanguageFlags[0].width + (countFlag - 1) * _widthSeparator;
+		if (needPanelWidth > _widthCenter)
 		{
-			widthOneGroupElement = num;
-			summLenght = num2;
+			widthOneGroupElement = onceWidth;
+			sumLength = needPanelWidth;
 			if (!isAboveSizeCenter)
 			{
 				SendSetLangFloatPanel(state: true);
@@ -1969,8 +1968,8 @@ public class GUI_MainMenu2 : MonoBehaviour
 		}
 		else
 		{
-			widthOneGroupElement = (_widthCenter - (float)(countFlag - 1) * _widthSeparator) / (float)countFlag;
-			summLenght = (float)countFlag * widthOneGroupElement - _widthSeparator;
+			widthOneGroupElement = (_widthCenter - (countFlag - 1) * _widthSeparator) / countFlag;
+			sumLength = countFlag * widthOneGroupElement - _widthSeparator;
 			if (isAboveSizeCenter)
 			{
 				SendSetLangFloatPanel(state: false);
@@ -1978,7 +1977,7 @@ public class GUI_MainMenu2 : MonoBehaviour
 			isAboveSizeCenter = false;
 			floatFlagsPanel.x = 0f;
 		}
-		floatFlagsPanel.width = summLenght + jjj;
+		floatFlagsPanel.width = sumLength + flagsPanelExtraWidth;
 		floatFlagsPanel.height = heigthLeftAndRightButtons;
 		GUILayout.BeginArea(floatFlagsPanel);
 		GUILayout.BeginHorizontal();
@@ -2001,7 +2000,7 @@ public class GUI_MainMenu2 : MonoBehaviour
 		if (isAboveSizeCenter)
 		{
 			hideLeft = floatFlagsPanel.x >= 0f;
-			hideRight = floatFlagsPanel.x < 0f - (floatFlagsPanel.width - _widthCenter);
+			hideRight = floatFlagsPanel.x < -(floatFlagsPanel.width - _widthCenter);
 			if (!hideLeft)
 			{
 				rectShadowLangLeft.width = imgShadowLangLeft.width;
@@ -2010,7 +2009,7 @@ public class GUI_MainMenu2 : MonoBehaviour
 			}
 			if (!hideRight)
 			{
-				rectShadowLangRight.x = _widthCenter - (float)imgShadowLangRight.width;
+				rectShadowLangRight.x = _widthCenter - imgShadowLangRight.width;
 				rectShadowLangRight.width = imgShadowLangRight.width;
 				rectShadowLangRight.height = imgShadowLangRight.height;
 				GUI.DrawTexture(rectShadowLangRight, imgShadowLangRight);
@@ -2019,10 +2018,10 @@ public class GUI_MainMenu2 : MonoBehaviour
 			{
 				floatFlagsPanel.x = 50f;
 			}
-			float num3 = 0f - (floatFlagsPanel.width - _widthCenter + 50f);
-			if (floatFlagsPanel.x < num3)
+			float toEndPosition = -(floatFlagsPanel.width - _widthCenter + 50f);
+			if (floatFlagsPanel.x < toEndPosition)
 			{
-				floatFlagsPanel.x = num3;
+				floatFlagsPanel.x = toEndPosition;
 			}
 		}
 		else
@@ -2069,27 +2068,27 @@ public class GUI_MainMenu2 : MonoBehaviour
 		}
 		if (GUILayout.Button(icoViewLeft, guiSkin.button, GUILayout.Width(icoViewLeft.width), GUILayout.Height(icoViewLeft.height)) && !GUI_Tooltip.IsShow())
 		{
-			float num = mc.fieldOfView - scaleView;
-			if (num <= 10f)
+			float value = mc.fieldOfView - scaleView;
+			if (value <= 10f)
 			{
 				mc.fieldOfView = 10f;
 			}
 			else
 			{
-				mc.fieldOfView = num;
+				mc.fieldOfView = value;
 			}
 		}
-		mc.fieldOfView = GUILayout.HorizontalSlider(mc.fieldOfView, 10f, 100f, guiSkin.horizontalSlider, guiSkin.horizontalSliderThumb, GUILayout.Width(_widthCenter - ((float)icoViewLeft.width + (float)icoViewRight.width)), GUILayout.Height(centerPieceOfTexture.height));
+		mc.fieldOfView = GUILayout.HorizontalSlider(mc.fieldOfView, 10f, 100f, guiSkin.horizontalSlider, guiSkin.horizontalSliderThumb, GUILayout.Width(_widthCenter - (icoViewLeft.width + icoViewRight.width)), GUILayout.Height(centerPieceOfTexture.height));
 		if (GUILayout.Button(icoViewRight, guiSkin.button, GUILayout.Width(icoViewRight.width), GUILayout.Height(icoViewRight.height)) && !GUI_Tooltip.IsShow())
 		{
-			float num2 = mc.fieldOfView + scaleView;
-			if (num2 >= 100f)
+			float value = mc.fieldOfView + scaleView;
+			if (value >= 100f)
 			{
 				mc.fieldOfView = 100f;
 			}
 			else
 			{
-				mc.fieldOfView = num2;
+				mc.fieldOfView = value;
 			}
 		}
 	}
@@ -2118,7 +2117,7 @@ public class GUI_MainMenu2 : MonoBehaviour
 				break;
 			}
 			SetGUIThirdLevel(ShowWeatherSammerPanel);
-			UpdateCenterZones((float)Screen.height - imagePanel.height, ToolTipLayer.Summer);
+			UpdateCenterZones(Screen.height - imagePanel.height, ToolTipLayer.Summer);
 		}
 		GUILayout.Box(icoSeparator, styleSeparator, GUILayout.Width(_widthSeparator), GUILayout.Height(_heigthSeparator));
 		if (GUILayout.Button(iconWinter, guiSkin.button, GUILayout.Width(_localWidth), GUILayout.Height(heigthLeftAndRightButtons)) && !GUI_Tooltip.IsShow())
@@ -2134,7 +2133,7 @@ public class GUI_MainMenu2 : MonoBehaviour
 				break;
 			}
 			SetGUIThirdLevel(ShowWeatherWinterPanel);
-			UpdateCenterZones((float)Screen.height - imagePanel.height, ToolTipLayer.Winter);
+			UpdateCenterZones(Screen.height - imagePanel.height, ToolTipLayer.Winter);
 		}
 	}
 
@@ -2208,32 +2207,32 @@ public class GUI_MainMenu2 : MonoBehaviour
 	{
 		if (GUILayout.Button(icoTimeOfDayLeft, guiSkin.button, GUILayout.Width(icoTimeOfDayLeft.width), GUILayout.Height(icoTimeOfDayLeft.height)) && !GUI_Tooltip.IsShow())
 		{
-			float num = sun.hour - scaleTimeOfDay;
-			if (num <= sun.BeginMorningHour)
+			float val = sun.hour - scaleTimeOfDay;
+			if (val <= sun.BeginMorningHour)
 			{
 				sun.hour = sun.BeginMorningHour;
 			}
 			else
 			{
-				sun.hour = num;
+				sun.hour = val;
 			}
 		}
-		float num2 = _widthCenter - ((float)icoTimeOfDayLeft.width + (float)icoTimeOfDayRight.width);
-		if (num2 < 0f)
+		float sliderWidth = _widthCenter - (icoTimeOfDayLeft.width + icoTimeOfDayRight.width);
+		if (sliderWidth < 0f)
 		{
-			num2 *= -1f;
+			sliderWidth *= -1f;
 		}
-		sun.hour = GUILayout.HorizontalSlider(sun.hour, sun.BeginMorningHour, sun.EndEveningHour, guiSkin.horizontalSlider, guiSkin.horizontalSliderThumb, GUILayout.Width(num2), GUILayout.Height(centerPieceOfTexture.height));
+		sun.hour = GUILayout.HorizontalSlider(sun.hour, sun.BeginMorningHour, sun.EndEveningHour, guiSkin.horizontalSlider, guiSkin.horizontalSliderThumb, GUILayout.Width(sliderWidth), GUILayout.Height(centerPieceOfTexture.height));
 		if (GUILayout.Button(icoTimeOfDayRight, guiSkin.button, GUILayout.Width(icoTimeOfDayRight.width), GUILayout.Height(icoTimeOfDayRight.height)) && !GUI_Tooltip.IsShow())
 		{
-			float num3 = sun.hour + scaleTimeOfDay;
-			if (num3 >= sun.EndEveningHour)
+			float val = sun.hour + scaleTimeOfDay;
+			if (val >= sun.EndEveningHour)
 			{
 				sun.hour = sun.EndEveningHour;
 			}
 			else
 			{
-				sun.hour = num3;
+				sun.hour = val;
 			}
 		}
 	}
@@ -2277,12 +2276,11 @@ public class GUI_MainMenu2 : MonoBehaviour
 
 	private void SetBackIntensity(float intensity)
 	{
-		string tag = "BackSunny";
-		GameObject[] array = GameObject.FindGameObjectsWithTag(tag);
-		foreach (GameObject gameObject in array)
+		string _backName = "BackSunny";
+		GameObject[] backs = GameObject.FindGameObjectsWithTag(_backName);
+		foreach (GameObject back in backs)
 		{
-			Light component = gameObject.GetComponent<Light>();
-			component.intensity = intensity;
+			back.GetComponent<Light>().intensity = intensity;
 		}
 	}
 
@@ -2471,74 +2469,73 @@ public class GUI_MainMenu2 : MonoBehaviour
 
 	private void SetCurrentIcons()
 	{
-		MainMenuResolution[] array = mainMenuResolution;
-		foreach (MainMenuResolution mainMenuResolution in array)
+		foreach (MainMenuResolution mainMenuResolutionForeach in mainMenuResolution)
 		{
-			if ((float)Screen.width >= mainMenuResolution.minHorizontalLenght && (float)Screen.width <= mainMenuResolution.maxHorizontalLenght)
+			if (Screen.width >= mainMenuResolutionForeach.minHorizontalLenght && Screen.width <= mainMenuResolutionForeach.maxHorizontalLenght)
 			{
-				imagePanel = mainMenuResolution.icons.imagePanel;
-				icoLeftButton = mainMenuResolution.icons.icoLeftButton;
-				icoSeparator = mainMenuResolution.icons.icoSeparator;
-				icoBtnAnimateCameraON = mainMenuResolution.icons.icoBtnAnimateCameraON;
-				icoBtnAnimateCameraOFF = mainMenuResolution.icons.icoBtnAnimateCameraOFF;
-				icoAccelerometerON = mainMenuResolution.icons.icoAccelerometerON;
-				icoAccelerometerOFF = mainMenuResolution.icons.icoAccelerometerOFF;
-				icoJump = mainMenuResolution.icons.icoJump;
-				icoJumpSelection = mainMenuResolution.icons.icoJumpSelection;
-				icoMouseLock = mainMenuResolution.icons.icoMouseLock;
-				icoMouseUnlock = mainMenuResolution.icons.icoMouseUnlock;
-				icoCrouch = mainMenuResolution.icons.icoCrouch;
-				icoWalk = mainMenuResolution.icons.icoWalk;
-				icoRun = mainMenuResolution.icons.icoRun;
-				icoFastRun = mainMenuResolution.icons.icoFastRun;
-				icoSettings = mainMenuResolution.icons.icoSettings;
-				icoQualityExelent = mainMenuResolution.icons.icoQualityExelent;
-				icoQualityFine = mainMenuResolution.icons.icoQualityFine;
-				icoQualityLow = mainMenuResolution.icons.icoQualityLow;
-				icoQualityMedium = mainMenuResolution.icons.icoQualityMedium;
-				icoQualityExelentActive = mainMenuResolution.icons.icoQualityExelentActive;
-				icoQualityFineActive = mainMenuResolution.icons.icoQualityFineActive;
-				icoQualityLowActive = mainMenuResolution.icons.icoQualityLowActive;
-				icoQualityMediumActive = mainMenuResolution.icons.icoQualityMediumActive;
-				icoLanguages = mainMenuResolution.icons.icoLanguages;
-				icoTextureOn = mainMenuResolution.icons.icoTextureOn;
-				icoTextureoOff = mainMenuResolution.icons.icoTextureoOff;
-				icoInfoOn = mainMenuResolution.icons.icoInfoOn;
-				icoInfoOff = mainMenuResolution.icons.icoInfoOff;
-				icoView = mainMenuResolution.icons.icoView;
-				icoSeasons = mainMenuResolution.icons.icoSeasons;
-				icoTimeOfDay = mainMenuResolution.icons.icoTimeOfDay;
-				icoCloudy = mainMenuResolution.icons.icoCloudy;
-				icoRain = mainMenuResolution.icons.icoRain;
-				icoSnow = mainMenuResolution.icons.icoSnow;
-				icoSunny = mainMenuResolution.icons.icoSunny;
-				iconSummer = mainMenuResolution.icons.iconSummer;
-				iconWinter = mainMenuResolution.icons.iconWinter;
-				icoCloudySelected = mainMenuResolution.icons.icoCloudySelected;
-				icoRainSelected = mainMenuResolution.icons.icoRainSelected;
-				icoSnowSelected = mainMenuResolution.icons.icoSnowSelected;
-				icoSunnySelected = mainMenuResolution.icons.icoSunnySelected;
-				icoViewLeft = mainMenuResolution.icons.icoViewLeft;
-				icoViewRight = mainMenuResolution.icons.icoViewRight;
-				icoTimeOfDayLeft = mainMenuResolution.icons.icoTimeOfDayLeft;
-				icoTimeOfDayRight = mainMenuResolution.icons.icoTimeOfDayRight;
-				leftPieceOfTexture = mainMenuResolution.icons.leftPieceOfTexture;
-				centerPieceOfTexture = mainMenuResolution.icons.centerPieceOfTexture;
-				rightPieceOfTexture = mainMenuResolution.icons.rightPieceOfTexture;
-				icoRigthButtonBackSpace = mainMenuResolution.icons.icoRigthButtonBackSpace;
-				icoRigthButtonExit = mainMenuResolution.icons.icoRigthButtonExit;
-				imgShadowLangLeft = mainMenuResolution.icons.imgShadowLangLeft;
-				imgShadowLangRight = mainMenuResolution.icons.imgShadowLangRight;
-				imageBacklight = mainMenuResolution.icons.imageBacklight;
+				imagePanel = mainMenuResolutionForeach.icons.imagePanel;
+				icoLeftButton = mainMenuResolutionForeach.icons.icoLeftButton;
+				icoSeparator = mainMenuResolutionForeach.icons.icoSeparator;
+				icoBtnAnimateCameraON = mainMenuResolutionForeach.icons.icoBtnAnimateCameraON;
+				icoBtnAnimateCameraOFF = mainMenuResolutionForeach.icons.icoBtnAnimateCameraOFF;
+				icoAccelerometerON = mainMenuResolutionForeach.icons.icoAccelerometerON;
+				icoAccelerometerOFF = mainMenuResolutionForeach.icons.icoAccelerometerOFF;
+				icoJump = mainMenuResolutionForeach.icons.icoJump;
+				icoJumpSelection = mainMenuResolutionForeach.icons.icoJumpSelection;
+				icoMouseLock = mainMenuResolutionForeach.icons.icoMouseLock;
+				icoMouseUnlock = mainMenuResolutionForeach.icons.icoMouseUnlock;
+				icoCrouch = mainMenuResolutionForeach.icons.icoCrouch;
+				icoWalk = mainMenuResolutionForeach.icons.icoWalk;
+				icoRun = mainMenuResolutionForeach.icons.icoRun;
+				icoFastRun = mainMenuResolutionForeach.icons.icoFastRun;
+				icoSettings = mainMenuResolutionForeach.icons.icoSettings;
+				icoQualityExelent = mainMenuResolutionForeach.icons.icoQualityExelent;
+				icoQualityFine = mainMenuResolutionForeach.icons.icoQualityFine;
+				icoQualityLow = mainMenuResolutionForeach.icons.icoQualityLow;
+				icoQualityMedium = mainMenuResolutionForeach.icons.icoQualityMedium;
+				icoQualityExelentActive = mainMenuResolutionForeach.icons.icoQualityExelentActive;
+				icoQualityFineActive = mainMenuResolutionForeach.icons.icoQualityFineActive;
+				icoQualityLowActive = mainMenuResolutionForeach.icons.icoQualityLowActive;
+				icoQualityMediumActive = mainMenuResolutionForeach.icons.icoQualityMediumActive;
+				icoLanguages = mainMenuResolutionForeach.icons.icoLanguages;
+				icoTextureOn = mainMenuResolutionForeach.icons.icoTextureOn;
+				icoTextureoOff = mainMenuResolutionForeach.icons.icoTextureoOff;
+				icoInfoOn = mainMenuResolutionForeach.icons.icoInfoOn;
+				icoInfoOff = mainMenuResolutionForeach.icons.icoInfoOff;
+				icoView = mainMenuResolutionForeach.icons.icoView;
+				icoSeasons = mainMenuResolutionForeach.icons.icoSeasons;
+				icoTimeOfDay = mainMenuResolutionForeach.icons.icoTimeOfDay;
+				icoCloudy = mainMenuResolutionForeach.icons.icoCloudy;
+				icoRain = mainMenuResolutionForeach.icons.icoRain;
+				icoSnow = mainMenuResolutionForeach.icons.icoSnow;
+				icoSunny = mainMenuResolutionForeach.icons.icoSunny;
+				iconSummer = mainMenuResolutionForeach.icons.iconSummer;
+				iconWinter = mainMenuResolutionForeach.icons.iconWinter;
+				icoCloudySelected = mainMenuResolutionForeach.icons.icoCloudySelected;
+				icoRainSelected = mainMenuResolutionForeach.icons.icoRainSelected;
+				icoSnowSelected = mainMenuResolutionForeach.icons.icoSnowSelected;
+				icoSunnySelected = mainMenuResolutionForeach.icons.icoSunnySelected;
+				icoViewLeft = mainMenuResolutionForeach.icons.icoViewLeft;
+				icoViewRight = mainMenuResolutionForeach.icons.icoViewRight;
+				icoTimeOfDayLeft = mainMenuResolutionForeach.icons.icoTimeOfDayLeft;
+				icoTimeOfDayRight = mainMenuResolutionForeach.icons.icoTimeOfDayRight;
+				leftPieceOfTexture = mainMenuResolutionForeach.icons.leftPieceOfTexture;
+				centerPieceOfTexture = mainMenuResolutionForeach.icons.centerPieceOfTexture;
+				rightPieceOfTexture = mainMenuResolutionForeach.icons.rightPieceOfTexture;
+				icoRigthButtonBackSpace = mainMenuResolutionForeach.icons.icoRigthButtonBackSpace;
+				icoRigthButtonExit = mainMenuResolutionForeach.icons.icoRigthButtonExit;
+				imgShadowLangLeft = mainMenuResolutionForeach.icons.imgShadowLangLeft;
+				imgShadowLangRight = mainMenuResolutionForeach.icons.imgShadowLangRight;
+				imageBacklight = mainMenuResolutionForeach.icons.imageBacklight;
 				guiSkin.button.active.background = imageBacklight;
 				tempActive = imageBacklight;
-				guiSkin.horizontalSliderThumb.active.background = mainMenuResolution.icons.icoBallActive;
-				guiSkin.horizontalSliderThumb.normal.background = mainMenuResolution.icons.icoBall;
-				guiSkin.horizontalSliderThumb.fixedWidth = mainMenuResolution.icons.icoBall.width;
-				guiSkin.horizontalSliderThumb.fixedHeight = mainMenuResolution.icons.icoBall.height;
+				guiSkin.horizontalSliderThumb.active.background = mainMenuResolutionForeach.icons.icoBallActive;
+				guiSkin.horizontalSliderThumb.normal.background = mainMenuResolutionForeach.icons.icoBall;
+				guiSkin.horizontalSliderThumb.fixedWidth = mainMenuResolutionForeach.icons.icoBall.width;
+				guiSkin.horizontalSliderThumb.fixedHeight = mainMenuResolutionForeach.icons.icoBall.height;
 				OnSetMoveSpeed(currentSpeedType);
-				leftThumbHorizantalIndent = mainMenuResolution.leftThumbHorizantalIndent;
-				rightThumbHorizantalIndent = mainMenuResolution.rightThumbHorizantalIndent;
+				leftThumbHorizantalIndent = mainMenuResolutionForeach.leftThumbHorizantalIndent;
+				rightThumbHorizantalIndent = mainMenuResolutionForeach.rightThumbHorizantalIndent;
 				break;
 			}
 		}

@@ -1405,7 +1405,7 @@ public class GUI_MainMenu1 : MonoBehaviour
 					if(Time.time - timeTocuhToolTip > timeShowToolTipBeforePause)
 					{
 						isTouchToolTip = false;
-						ShowToolTipsFromInvertPosition((Vector2)touchPoint);
+						ShowToolTipsFromInvertPosition(touchPoint);
 					}
 					
 				}
@@ -1480,23 +1480,23 @@ public class GUI_MainMenu1 : MonoBehaviour
 		if (_hideAnimation == true)
 		{
 			_showAnimation = false;
-			float elaps = Time.deltaTime / speedAnimationMenu;
+			float elapsed = Time.deltaTime / speedAnimationMenu;
 			
-			_centerMenuRectangle.y += elaps;
-			_mainPanelRect.y += elaps;
+			_centerMenuRectangle.y += elapsed;
+			_mainPanelRect.y += elapsed;
 			
-			rectJump.y += elaps;
-			rectAccelerometer.y += elaps;
-			rectBtnSpeed.y += elaps;
-			rectBtnLock.y += elaps;
-			_rectRightButton.y += elaps;
+			rectJump.y += elapsed;
+			rectAccelerometer.y += elapsed;
+			rectBtnSpeed.y += elapsed;
+			rectBtnLock.y += elapsed;
+			_rectRightButton.y += elapsed;
 			
-			rsep1.y += elaps;
-			rsep2.y += elaps;
-			rsep3.y += elaps;
-			rsep4.y += elaps;
-			rsep5.y += elaps;
-			rsep6.y += elaps;
+			rsep1.y += elapsed;
+			rsep2.y += elapsed;
+			rsep3.y += elapsed;
+			rsep4.y += elapsed;
+			rsep5.y += elapsed;
+			rsep6.y += elapsed;
 			
 			if (_mainPanelRect.y >= Screen.height)
 			{
@@ -1977,7 +1977,7 @@ public class GUI_MainMenu1 : MonoBehaviour
 		{
 			changeTexture = !changeTexture;
 			_buttonTexture = changeTexture? icoTextureoOff : icoTextureOn;
-			GUI_ChangeMaterial.SetDefaultOrNewMatirial(changeTexture);
+			GUI_ChangeMaterial.SetDefaultOrNewMaterial(changeTexture);
 		}
 	}
 	
@@ -2022,9 +2022,9 @@ public class GUI_MainMenu1 : MonoBehaviour
 	
 	private int countFlag;
 	
-	private float summLenght;
+	private float sumLength;
 	private float widthOneGroupElement;
-	private float jjj = 20;
+	private float flagsPanelExtraWidth = 20;
 	
 	void ShowPersonizeAndLanguagesPanel()
 	{
@@ -2035,7 +2035,7 @@ public class GUI_MainMenu1 : MonoBehaviour
 		if(needPanelWidth > _widthCenter)
 		{
 			widthOneGroupElement = onceWidth;
-			summLenght = needPanelWidth;
+			sumLength = needPanelWidth;
 			
 			if(isAboveSizeCenter == false)
 			{
@@ -2049,7 +2049,7 @@ public class GUI_MainMenu1 : MonoBehaviour
 		else
 		{
 			widthOneGroupElement = (_widthCenter - (countFlag-1)*_widthSeparator) / countFlag;
-			summLenght = countFlag*widthOneGroupElement - _widthSeparator;
+			sumLength = countFlag*widthOneGroupElement - _widthSeparator;
 			
 			if(isAboveSizeCenter == true)
 			{
@@ -2059,7 +2059,7 @@ public class GUI_MainMenu1 : MonoBehaviour
 			isAboveSizeCenter = false;
 			floatFlagsPanel.x = 0; 
 		}
-		floatFlagsPanel.width = summLenght + jjj;
+		floatFlagsPanel.width = sumLength + flagsPanelExtraWidth;
 		floatFlagsPanel.height = heigthLeftAndRightButtons;
 		
 		
@@ -2146,7 +2146,6 @@ public class GUI_MainMenu1 : MonoBehaviour
 		}
 	}
 	
-	#region new_code
 	private Camera mc;
 	
 	private float scaleView = 1;
@@ -2183,7 +2182,6 @@ public class GUI_MainMenu1 : MonoBehaviour
 				mc.fieldOfView = value;
 		}
 	}
-	#endregion new_code
 	
 	private void UnselectedAllSeasons()
 	{
@@ -2580,7 +2578,7 @@ public class GUI_MainMenu1 : MonoBehaviour
 		SendSetSnow(false);
 		SendSetRain(false);
 		
-		RenderSettings.fog = true;;
+		RenderSettings.fog = true;
 		RenderSettings.fogDensity = cloudyFogDensity/1.1f;
 		
 		UnselectedAllWeatherSummer();
