@@ -36,8 +36,8 @@ public class GUI_MessageQuit : MonoBehaviour
 	
     
  	private bool isWaitForSomeThing;					//Marker busy execution coroutine functions are Update ()
-	private float fieldExitScrollig;					//Current position HorziontalSlider
-	private float lastFieldExitScrollig;				//Last position of the sliders
+	private float fieldExitScrolling;					//Current position HorziontalSlider
+	private float lastFieldExitScrolling;				//Last position of the sliders
     
 	public Vector2 rectIndicatorL;						//The relative position of the left indicator
 	public Vector2 rectIndicatorR;						//Relative position of the right indicator
@@ -63,7 +63,7 @@ public class GUI_MessageQuit : MonoBehaviour
     
     public void OnTouchElement(Touch[] touches)
     {
-        Vector2 guipos = (Vector2)Input.mousePosition;
+        Vector2 guipos = Input.mousePosition;
     	guipos.y = Screen.height - guipos.y;
 
     	yesLabel.TouchUpdate(touches, guipos);
@@ -78,9 +78,9 @@ public class GUI_MessageQuit : MonoBehaviour
     	float x = (Screen.width - imgDialog.width)/2f;
     	//Align to center vertical
     	float y = (Screen.height - imgDialog.height)/2f;
-    	int height = imgDialog.width;
-    	int width = imgDialog.height;
-		rectBoxShowMessageBoxQuit = new Rect(x, y, height, width);
+    	int width = imgDialog.width;
+    	int height = imgDialog.height;
+		rectBoxShowMessageBoxQuit = new Rect(x, y, width, height);
     	_GUIElementWrapper.SetTextForParentRectangle(rectBoxShowMessageBoxQuit);
     }
     
@@ -131,15 +131,14 @@ public class GUI_MessageQuit : MonoBehaviour
         {
             enabled = true;
         }
-	    #region  TET
 	    //2 Align dialog
 	    //Center horizontal
     	float x = (Screen.width - imgDialog.width)/2f;
     	//Align to center vertical
     	float y = (Screen.height - imgDialog.height)/2f;
-    	int height = imgDialog.width;
-    	int width = imgDialog.height;
-		rectBoxShowMessageBoxQuit = new Rect(x, y, height, width);
+    	int width = imgDialog.width;
+    	int height = imgDialog.height;
+		rectBoxShowMessageBoxQuit = new Rect(x, y, width, height);
 		
     	exitQuestionLabel.SetTextForParentRectangle(rectBoxShowMessageBoxQuit);
     	yesLabel.SetTextForParentRectangle(rectBoxShowMessageBoxQuit);
@@ -169,7 +168,6 @@ public class GUI_MessageQuit : MonoBehaviour
 
         if(isTouchMode)
             UpdateToucheZone();
-		#endregion
     }
 
     public void OnChangeInput(ControllersScreenMode controllersMode)
@@ -320,12 +318,12 @@ public class GUI_MessageQuit : MonoBehaviour
         	if(isWaitForSomeThing)
         		return;
 
-        	if(fieldExitScrollig == 0.0f)
+        	if(fieldExitScrolling == 0.0f)
         	{
         		isReset = false;
 			OnSelectYes();
         	}
-        	else if(fieldExitScrollig == 1.0f)
+        	else if(fieldExitScrolling == 1.0f)
         	{
         		isReset = false;
 			OnSelectNo();
@@ -351,7 +349,7 @@ public class GUI_MessageQuit : MonoBehaviour
 	{
 		if(isWaitForSomeThing)
 		{
-			fieldExitScrollig = lastFieldExitScrollig;
+			fieldExitScrolling = lastFieldExitScrolling;
 		}
 		GUI.DrawTexture(rectBoxShowMessageBoxQuit, imgDialog);   
     	exitQuestionLabel.OnGUI(); 
@@ -364,7 +362,7 @@ public class GUI_MessageQuit : MonoBehaviour
     	yesLabel.OnGUI();
 		
     	
-    	fieldExitScrollig = GUI.HorizontalSlider (_rectHorizontalSlider, fieldExitScrollig, 0, 1, exitBoxHorslider, exitBoxHorsliderThumb);
+    	fieldExitScrolling = GUI.HorizontalSlider (_rectHorizontalSlider, fieldExitScrolling, 0, 1, exitBoxHorslider, exitBoxHorsliderThumb);
 	
 	    noLabel.OnGUI();
     	
@@ -388,20 +386,20 @@ public class GUI_MessageQuit : MonoBehaviour
 	//Method of pressing the left indicator
 	void SelectYes()
 	{
-		fieldExitScrollig = 0f;
+		fieldExitScrolling = 0f;
 	}
 
 	
 	//Move the slider back to the middle
 	void ResetAllElements()
 	{
-		fieldExitScrollig = 0.5f;
+		fieldExitScrolling = 0.5f;
 	}
 		
 	//Method of pressing the right indicator
 	void SelectNo()
 	{
-		fieldExitScrollig = 1f;
+		fieldExitScrolling = 1f;
 	}
 	
 	void SelectDonation()
@@ -467,7 +465,7 @@ public class GUI_MessageQuit : MonoBehaviour
 
 		isWaitForSomeThing = true;
 		//Last position slider store
-		lastFieldExitScrollig = fieldExitScrollig;
+		lastFieldExitScrolling = fieldExitScrolling;
         	
         //Feed time and exit the game
         StartCoroutine("WaitForExitTime");
@@ -495,7 +493,7 @@ public class GUI_MessageQuit : MonoBehaviour
         
         isWaitForSomeThing = true;
 		//Last position slider store
-		lastFieldExitScrollig = fieldExitScrollig;
+		lastFieldExitScrolling = fieldExitScrolling;
         
         //Close the dialog after a delay
         StartCoroutine("WaitForCloseExitBox");

@@ -27,7 +27,7 @@ public class GUI_MessageBox : MonoBehaviour
 	private Rect rectBoxShowMessageBoxQuit,_rectIndicatorL,_rectIndicatorR,_rectHorizontalSlider;
 	
 	//data
-	private float fieldExitScrollig,lastFieldExitScrollig;
+	private float fieldExitScrolling,lastFieldExitScrolling;
 	//private changing states
 	private Texture2D localicoIndicatorL,localicoIndicatorR;
 	//delay for next Message box
@@ -302,14 +302,14 @@ public class GUI_MessageBox : MonoBehaviour
 			return;
 		}
 		//selection						
-		if(fieldExitScrollig==0)
+		if(fieldExitScrolling==0)
 		{
 			isReset=false;
 			
 			OnSelectYes();
 			
 		}else
-			if(fieldExitScrollig==1)
+			if(fieldExitScrolling==1)
 		{
 			isReset=false;
 			
@@ -335,7 +335,7 @@ public class GUI_MessageBox : MonoBehaviour
 	{
 		if(isWaitForSomeThing)
 		{
-			fieldExitScrollig=lastFieldExitScrollig;
+			fieldExitScrolling=lastFieldExitScrolling;
 		}
 		GUI.DrawTexture( rectBoxShowMessageBoxQuit, imgDialog );
 		exitQuestionLabel.OnGUI();
@@ -347,7 +347,7 @@ public class GUI_MessageBox : MonoBehaviour
 		}
 		yesLabel.OnGUI();
 		//2
-		fieldExitScrollig=GUI.HorizontalSlider(_rectHorizontalSlider,fieldExitScrollig,0,1,exitBoxHorslider,exitBoxHorsliderThumb);
+		fieldExitScrolling=GUI.HorizontalSlider(_rectHorizontalSlider,fieldExitScrolling,0,1,exitBoxHorslider,exitBoxHorsliderThumb);
 		
 		noLabel.OnGUI();
 		//3
@@ -363,17 +363,17 @@ public class GUI_MessageBox : MonoBehaviour
 	//Yes
 	private void SelectYes()
 	{
-		fieldExitScrollig=0;
+		fieldExitScrolling=0;
 	}
 	//default
 	private void ResetAllElements()
 	{
-		fieldExitScrollig=.5f;
+		fieldExitScrolling=.5f;
 	}
 	//No
 	private void SelectNo()
 	{
-		fieldExitScrollig=1.0f;
+		fieldExitScrolling=1.0f;
 	}
 	//default method
 	private void OnResetAllElements()
@@ -400,7 +400,7 @@ public class GUI_MessageBox : MonoBehaviour
 		noLabel.SetDefaultStyle();
 		
 		isWaitForSomeThing=true;
-		lastFieldExitScrollig=fieldExitScrollig;
+		lastFieldExitScrolling=fieldExitScrolling;
 		StartCoroutine("WaitForYesDelete");
 		
 		resultMessage=true;
@@ -421,7 +421,7 @@ public class GUI_MessageBox : MonoBehaviour
 		
 		isWaitForSomeThing=true;
 		
-		lastFieldExitScrollig=fieldExitScrollig;
+		lastFieldExitScrolling=fieldExitScrolling;
 		StartCoroutine("WaitForCloseNoDelete");
 		
 		resultMessage=false;

@@ -29,7 +29,7 @@ public class GUI_MessageDonate : MonoBehaviour
 	private Rect rectBoxShowMessageBoxQuit,_rectIndicatorL,_rectIndicatorR,_rectHorizontalSlider;
 	
 	//data
-	private float fieldExitScrollig,lastFieldExitScrollig;
+	private float fieldExitScrolling,lastFieldExitScrolling;
 	//private changing states
 	private Texture2D localicoIndicatorL,localicoIndicatorR;
 	//delay for next Message box
@@ -299,14 +299,14 @@ public class GUI_MessageDonate : MonoBehaviour
 			return;
 		}
 		//selection						
-		if(fieldExitScrollig==0)
+		if(fieldExitScrolling==0)
 		{
 			isReset=false;
 			
 			OnSelectYes();
 			
 		}else
-			if(fieldExitScrollig==1)
+			if(fieldExitScrolling==1)
 		{
 			isReset=false;
 			
@@ -331,7 +331,7 @@ public class GUI_MessageDonate : MonoBehaviour
 	{
 		if(isWaitForSomeThing)
 		{
-			fieldExitScrollig=lastFieldExitScrollig;
+			fieldExitScrolling=lastFieldExitScrolling;
 		}
 		GUI.DrawTexture( rectBoxShowMessageBoxQuit, imgDialog );
 		exitQuestionLabel.OnGUI();
@@ -343,7 +343,7 @@ public class GUI_MessageDonate : MonoBehaviour
 		}
 		yesLabel.OnGUI();
 		//2
-		fieldExitScrollig=GUI.HorizontalSlider(_rectHorizontalSlider,fieldExitScrollig,0,1,exitBoxHorslider,exitBoxHorsliderThumb);
+		fieldExitScrolling=GUI.HorizontalSlider(_rectHorizontalSlider,fieldExitScrolling,0,1,exitBoxHorslider,exitBoxHorsliderThumb);
 		
 		noLabel.OnGUI();
 		//3
@@ -359,17 +359,17 @@ public class GUI_MessageDonate : MonoBehaviour
 	//Yes
 	private void SelectYes()
 	{
-		fieldExitScrollig=0;
+		fieldExitScrolling=0;
 	}
 	//default
 	private void ResetAllElements()
 	{
-		fieldExitScrollig=.5f;
+		fieldExitScrolling=.5f;
 	}
 	//No
 	private void SelectNo()
 	{
-		fieldExitScrollig=1.0f;
+		fieldExitScrolling=1.0f;
 	}
 	//default method
 	private void OnResetAllElements()
@@ -429,7 +429,7 @@ public class GUI_MessageDonate : MonoBehaviour
 		noLabel.SetDefaultStyle();
 		
 		isWaitForSomeThing=true;
-		lastFieldExitScrollig=fieldExitScrollig;
+		lastFieldExitScrolling=fieldExitScrolling;
 		StartCoroutine("WaitForExitTime");
 		
 		resultMessage=true;
@@ -450,7 +450,7 @@ public class GUI_MessageDonate : MonoBehaviour
 		
 		isWaitForSomeThing=true;
 		
-		lastFieldExitScrollig=fieldExitScrollig;
+		lastFieldExitScrolling=fieldExitScrolling;
 		StartCoroutine("WaitForCloseExitBox");
 		
 		resultMessage=false;
