@@ -16,11 +16,11 @@ public class MaterialWeather : MonoBehaviour
 
         Object[] objects = FindObjectsOfType(typeof(MaterialWeather));
 
-        foreach (Object go in objects)
+        foreach (Object obj in objects)
         {
-            MaterialWeather go1 = go as MaterialWeather;
-            go1.weatherMode = weatherMode;
-            go1.UpdateWeather();
+            MaterialWeather materialWeather = obj as MaterialWeather;
+            materialWeather.weatherMode = weatherMode;
+            materialWeather.UpdateWeather();
         }
     }
     

@@ -10,7 +10,7 @@ public class MaterialWeather2 : MonoBehaviour
     private MeshRenderer meshRenderer;
     
     private void Start() {
-        meshRenderer = (MeshRenderer)gameObject.GetComponent<MeshRenderer>();
+        meshRenderer = gameObject.GetComponent<MeshRenderer>();
     }
 
     public void SendWeatherMode(WeatherMode weatherMode)
@@ -21,7 +21,7 @@ public class MaterialWeather2 : MonoBehaviour
     public void UpdateWeather() {
 
         if(meshRenderer == null) {
-            meshRenderer = (MeshRenderer)gameObject.GetComponent<MeshRenderer>();
+            meshRenderer = gameObject.GetComponent<MeshRenderer>();
         }
 
         switch (weatherMode)
@@ -45,19 +45,19 @@ public class MaterialWeather2 : MonoBehaviour
     {
         Object[] objects = FindObjectsOfType(typeof(MaterialWeather2));
 
-        foreach (Object go in objects)
+        foreach (Object obj in objects)
         {
-            MaterialWeather2 go1 = go as MaterialWeather2;
-            go1.weatherMode = weatherMode;
-            go1.UpdateWeather();
+            MaterialWeather2 materialWeather = obj as MaterialWeather2;
+            materialWeather.weatherMode = weatherMode;
+            materialWeather.UpdateWeather();
         }
 
         bool state = (weatherMode == WeatherMode.Suny || weatherMode == WeatherMode.Cloudy) ? true : false;
 
         Object[] waters = FindObjectsOfType(typeof(Water)); 
-        foreach (Object go in waters)
+        foreach (Object obj in waters)
         {
-            Water water = go as Water;
+            Water water = obj as Water;
             water.enabled = state;
         }
     }

@@ -108,7 +108,6 @@ public class Sun : MonoBehaviour {
 
 
                 lasthour = hour;
-                float angle = deltaHours * 1;
                 // - ( angle=1 UNITY UNIT = 1 Hour = 1 Angel )
                 float angle0 = deltaHours * 15;
 
@@ -119,7 +118,7 @@ public class Sun : MonoBehaviour {
 
 
                 float hourHALF = 0.5f*(EndEveningHour-BeginMorningHour);                
-                angle = (90.0f-latitude)*(float) System.Math.Sin ( 1.5707952f*(hour-BeginMorningHour)/hourHALF);                                                                                
+                float angle = (90.0f-latitude)*(float) System.Math.Sin ( 1.5707952f*(hour-BeginMorningHour)/hourHALF);                                                                                
                                
 
                 Vector3 sunPosition = _centerSUN.position;
@@ -128,7 +127,7 @@ public class Sun : MonoBehaviour {
 
                 sunPosition.y = (float)System.Math.Tan(0.00872664f*angle)*radius;
 
-                _centerSUN.position = new Vector3 (sunPosition.x, sunPosition.y, sunPosition.z);                
+                _centerSUN.position = sunPosition;                
                 transform.RotateAround (_centerSUN.position, _centerSUN.right, angle-last_vert_angle);
                   
 

@@ -17,13 +17,13 @@ public static void SetAllTerrainsComponentWeather(WeatherMode weatherMode)
 {
     Object[] objects = FindObjectsOfType(typeof(TerrainWeather));
 
-    foreach (Object go in objects)
+    foreach (Object obj in objects)
     {
-        TerrainWeather go1 = go as TerrainWeather;
+        TerrainWeather terrainWeather = obj as TerrainWeather;
 
-        go1.weatherMode = weatherMode;
+        terrainWeather.weatherMode = weatherMode;
         
-        go1.UpdateWeather();
+        terrainWeather.UpdateWeather();
     }
 }
 
@@ -38,22 +38,22 @@ public static void SetAllTerrainsComponentWeather(WeatherMode weatherMode)
     }
 
 
-    private void SetSplatPrototypes(Texture2D[] texturies)
+    private void SetSplatPrototypes(Texture2D[] textures)
     {
         Terrain terrain = GetComponent<Terrain>();
         if (terrain == null)
             terrain = Terrain.activeTerrain;
 
-        if (terrain == null || texturies==null)
+        if (terrain == null || textures==null)
             return;
 
         SplatPrototype[] curSplats = terrain.terrainData.splatPrototypes;
 
         //You should not change texture count of Terrain Surface
 
-        if (texturies.Length != curSplats.Length)
+        if (textures.Length != curSplats.Length)
         {
-            Debug.LogError("texturies.Length!=curSplats.Length");
+            Debug.LogError("textures.Length!=curSplats.Length");
             return;
         }
 
@@ -62,11 +62,11 @@ public static void SetAllTerrainsComponentWeather(WeatherMode weatherMode)
 
         for (int i = 0; i < numSplats; i++)
         {
-            if (texturies[i] != null)
+            if (textures[i] != null)
             {
                 splats[i] = new SplatPrototype();
                 
-                splats[i].texture = texturies[i];
+                splats[i].texture = textures[i];
                 splats[i].tileSize = curSplats[i].tileSize;
                 splats[i].tileOffset = curSplats[i].tileOffset;
             }

@@ -16,7 +16,7 @@ public class BindDelegate {
 		{
 			_anyFunction += function;
 		}else{
-			foreach(Delegate del in _anyFunction.GetInvocationList() as Delegate[])
+			foreach(Delegate del in _anyFunction.GetInvocationList())
 			{	//если такой делегат уже есть, то выходим. Функция этого класса уже в списке
 				if (del.Method.Name.Equals(function.Method.Name))
 				{
@@ -35,7 +35,7 @@ public class BindDelegate {
 		{
 			_anyFunction += function;
 		}else{
-			foreach(Delegate del in _anyFunction.GetInvocationList() as Delegate[])
+			foreach(Delegate del in _anyFunction.GetInvocationList())
 			{	//если такой делегат уже есть, то выходим. Функция этого класса уже в списке
 				if (del.Method.Name.Equals(function.Method.Name))
 				{
@@ -89,7 +89,7 @@ public class BindDelegate {
 		Delegate[] delegateArray = _anyFunction.GetInvocationList();
 		_anyFunction = null;
 
-		foreach(Delegate del in delegateArray as Delegate[])
+		foreach(Delegate del in delegateArray)
 		{
 			if (!del.Method.Name.Equals(function.Method.Name))
 			{
@@ -144,7 +144,7 @@ public class BindDelegate {
 			return false;
 		}
 		
-		foreach(Delegate del in _anyFunction.GetInvocationList() as Delegate[])
+		foreach(Delegate del in _anyFunction.GetInvocationList())
 		{//если такой делегат уже есть, то выходим. Функция этого класса уже в списке
 			if (del.Method.Name.Equals(functionName))
 			{
@@ -165,7 +165,7 @@ public class BindDelegate {
 			return false;
 		}
 		
-		foreach(Delegate del in _anyFunction.GetInvocationList() as Delegate[])
+		foreach(Delegate del in _anyFunction.GetInvocationList())
 		{//если такой делегат уже есть, то выходим. Функция этого класса уже в списке
 			if (del.Method.Name.Equals(function.Method.Name))
 			{

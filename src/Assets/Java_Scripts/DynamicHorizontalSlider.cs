@@ -50,7 +50,7 @@ public class DynamicHorizontalSlider : MonoBehaviour {
 	private Rect rectPosition;
 	private Texture2D horizontalSliderTexture2D;
 	private GUIStyle horizontalSliderThumb;
-	private int viewCountCentterTexture;
+	private int viewCountCenterTexture;
 	private float height;
 	private float lastScrollValue;
 	private static bool lastEnable=false;
@@ -134,14 +134,14 @@ public class DynamicHorizontalSlider : MonoBehaviour {
 
 		userWidth = rectDestination.width;
 
-		viewCountCentterTexture = (int)Mathf.Round((userWidth - leftPieceOfTexture.width - rightPieceOfTexture.width) / centerPieceOfTexture.width);
+		viewCountCenterTexture = (int)Mathf.Round((userWidth - leftPieceOfTexture.width - rightPieceOfTexture.width) / centerPieceOfTexture.width);
 
 		if(horizontalSliderTexture2D!=null)
 		{
 			Destroy(horizontalSliderTexture2D);
 		}
-		horizontalSliderTexture2D = GenericTextureHorizontalSlider(viewCountCentterTexture);
-		float _delta = userWidth - (viewCountCentterTexture * centerPieceOfTexture.width + leftPieceOfTexture.width + rightPieceOfTexture.width);
+		horizontalSliderTexture2D = GenerateTextureHorizontalSlider(viewCountCenterTexture);
+		float _delta = userWidth - (viewCountCenterTexture * centerPieceOfTexture.width + leftPieceOfTexture.width + rightPieceOfTexture.width);
 
 		realWidth = userWidth - _delta;
 
@@ -166,14 +166,14 @@ public class DynamicHorizontalSlider : MonoBehaviour {
 
 		height = centerPieceOfTexture.height;
 
-		viewCountCentterTexture = (int)Mathf.Round((userWidth - leftPieceOfTexture.width - rightPieceOfTexture.width) / centerPieceOfTexture.width);
+		viewCountCenterTexture = (int)Mathf.Round((userWidth - leftPieceOfTexture.width - rightPieceOfTexture.width) / centerPieceOfTexture.width);
 
 		if(horizontalSliderTexture2D!=null)
 		{
 			Destroy(horizontalSliderTexture2D);
 		}
-		horizontalSliderTexture2D = GenericTextureHorizontalSlider(viewCountCentterTexture);
-		float _delta = userWidth - (viewCountCentterTexture * centerPieceOfTexture.width + leftPieceOfTexture.width + rightPieceOfTexture.width);
+		horizontalSliderTexture2D = GenerateTextureHorizontalSlider(viewCountCenterTexture);
+		float _delta = userWidth - (viewCountCenterTexture * centerPieceOfTexture.width + leftPieceOfTexture.width + rightPieceOfTexture.width);
 		
 		realWidth = userWidth - _delta;
 
@@ -186,9 +186,9 @@ public class DynamicHorizontalSlider : MonoBehaviour {
 	/// <summary>
 	/// создаём экземпляр текстуры горизонтального скрола.
 	/// </summary>
-	Texture2D GenericTextureHorizontalSlider(int countcenterPieceOfTexture)
+	Texture2D GenerateTextureHorizontalSlider(int countCenterPieceOfTexture)
 	{
-		int totalWidth = leftPieceOfTexture.width + rightPieceOfTexture.width + centerPieceOfTexture.width * countcenterPieceOfTexture;
+		int totalWidth = leftPieceOfTexture.width + rightPieceOfTexture.width + centerPieceOfTexture.width * countCenterPieceOfTexture;
 		
 		Texture2D _horizontalSliderTexture2D = new Texture2D(totalWidth,
 		                                                     (int)Mathf.Round(height), TextureFormat.RGBA32, false, false);
@@ -196,7 +196,7 @@ public class DynamicHorizontalSlider : MonoBehaviour {
 		int x = 0;
 		int y = 0;
 		DrawPixels( ref x, y, _horizontalSliderTexture2D, leftPieceOfTexture );
-		for(int i=0; i<countcenterPieceOfTexture;i++)
+		for(int i=0; i<countCenterPieceOfTexture;i++)
 		{
 			DrawPixels( ref x, y, _horizontalSliderTexture2D, centerPieceOfTexture );
 		}
@@ -212,21 +212,21 @@ public class DynamicHorizontalSlider : MonoBehaviour {
 	/// <summary>
 	/// динамическое создание картинки
 	/// </summary>
-	void DrawPixels(ref int argx, int argy, Texture2D texture2D1, Texture2D texture2D2)
+	void DrawPixels(ref int argx, int argy, Texture2D targetTexture, Texture2D pieceTexture)
 	{
-		int width = texture2D2.width;
-		int height = texture2D2.height;
+		int width = pieceTexture.width;
+		int height = pieceTexture.height;
 		
 		for (int y=0; y<height; y ++)
 		{
 			for (int x=0; x<width; x ++)
 			{
-				Color pixelColor = texture2D2.GetPixel(x, y);
+				Color pixelColor = pieceTexture.GetPixel(x, y);
 				
-				texture2D1.SetPixel(argx  + x, argy  + y, pixelColor);
+				targetTexture.SetPixel(argx  + x, argy  + y, pixelColor);
 			}
 		}
-		argx += texture2D2.width;
+		argx += pieceTexture.width;
 	}
 	
 }

@@ -120,33 +120,33 @@ public class LangugesStrings : MonoBehaviour {
 		langugesStrings = this; 
 		selectLanguage = languageName;
 		
-		foreach(IDs idss in StringsID)
+		foreach(IDs ids in StringsID)
 		{
-			foreach(Dictionary dict1 in idss.dictionary)
+			foreach(Dictionary dict in ids.dictionary)
 			{
-				if(dict1.LanguageName==languageName)
+				if(dict.LanguageName==languageName)
 				{
 					ShortData shortData;
-					shortData.ID = idss.ID;
+					shortData.ID = ids.ID;
 					shortData.languageName = languageName;
-					shortData.icon = dict1.icon;
+					shortData.icon = dict.icon;
 					shortData.font = font;
-					shortData.text = dict1.text;
-					shortData.position = dict1.position;
+					shortData.text = dict.text;
+					shortData.position = dict.position;
 					
 					SendSetLanguageIdNameIcon(shortData);
 				}
 			}
 		}
 		
-		for (int i=languages.Length, i2=0;i2< i;i2++) 
+		for (int count=languages.Length, i=0;i< count;i++) 
 		{
-			if(languages[i2].LanguageName==languageName)
+			if(languages[i].LanguageName==languageName)
 			{
 				ShortData shortData;
-				shortData.ID = i2.ToString();
+				shortData.ID = i.ToString();
 				shortData.languageName = languageName;
-				shortData.icon = languages[i2].IconCountryFlag;
+				shortData.icon = languages[i].IconCountryFlag;
 				shortData.font = this.font;
 				shortData.text = languageName;
 				shortData.position = new Rect(0, 0, 0, 0);
