@@ -838,8 +838,8 @@ public class GUI_User3DModelControl : MonoBehaviour
         rgbColors[0].G = G;
         rgbColors[0].B = B;
 
-        int num = 1;
-        while (num < max)
+        int countColors = 1;
+        while (countColors < max)
         { 
             R = UnityEngine.Random.Range(0, 255);
             G = UnityEngine.Random.Range(0, 255);
@@ -858,13 +858,13 @@ public class GUI_User3DModelControl : MonoBehaviour
             }
 
             bool isUnique = true;
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < countColors; i++)
             {
-                int v = Math.Abs(R - rgbColors[i].R);
-                int v1 = Math.Abs(B - rgbColors[i].B);
-                int v2 = Math.Abs(G - rgbColors[i].G);
+                int diffR = Math.Abs(R - rgbColors[i].R);
+                int diffB = Math.Abs(B - rgbColors[i].B);
+                int diffG = Math.Abs(G - rgbColors[i].G);
 
-                if ((v + v1 + v2) < 32)
+                if ((diffR + diffB + diffG) < 32)
                 {
                     haltCount++;
                     if (haltCount > 10000)
@@ -879,10 +879,10 @@ public class GUI_User3DModelControl : MonoBehaviour
             }
             if (!isUnique) continue;
 
-            rgbColors[num].R = R;
-            rgbColors[num].G = G;
-            rgbColors[num].B = B;
-            num++;
+            rgbColors[countColors].R = R;
+            rgbColors[countColors].G = G;
+            rgbColors[countColors].B = B;
+            countColors++;
         }
         Color32[] colors32 = new Color32[max];
         for (int i = 0; i < max; i++)
